@@ -1,0 +1,6 @@
+using Answers.Controls;
+
+namespace Answers.Controls
+{
+    public delegate void SearchResultsCloseForm(object sender);
+}
