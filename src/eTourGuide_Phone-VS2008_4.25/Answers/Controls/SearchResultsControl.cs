@@ -12,8 +12,6 @@ using Answers.Forms;
 namespace Answers.Controls
 {
     // =======================================================================
-    public delegate void SearchResultsCloseForm(object sender);
-    // =======================================================================
     public class SearchResultsControl : UserControl, ISupportTabbing
     {
         // -------------------------------------------------------------------

@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+
+namespace FENBENIXShared.Data
+{
+	/// <summary>
+	/// A subscription channel: when its purchase or its trial ends (ticks).
+	/// </summary>
+	public class ChannelItem
+	{
+		public string Alias;
+		public long PurchaseExpiration = 0;
+		public long TrialExpiration = 0;
+
+		public ChannelItem(string alias)
+		{
+			Alias = alias;
+		}
+	}
+
+	/// <summary>
+	/// The subscriptions the user holds. A channel launches only while
+	/// its purchase or its trial has not expired.
+	/// </summary>
+	public class ChannelManagement
+	{
+		public static ChannelManagement Instance = new ChannelManagement();
+
+		private Dictionary<string, ChannelItem> channels = new Dictionary<string, ChannelItem>();
+
+		private ChannelManagement()
+		{
+			channels["411"] = new ChannelItem("411");
+		}
+
+		public ChannelItem GetChannel(string alias)
+		{
+			ChannelItem item;
+			channels.TryGetValue(alias, out item);
+			return item;
+		}
+
+		public static bool CanLaunch(string alias)
+		{
+			ChannelItem item = Instance.GetChannel(alias);
+			if (item == null)
+				return false;
+
+			long now = DateTime.Now.Ticks;
+			return item.PurchaseExpiration > now || item.TrialExpiration > now;
+		}
+	}
+}
