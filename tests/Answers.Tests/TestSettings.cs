@@ -1,0 +1,21 @@
+using System;
+using System.IO;
+
+using FENBENIXShared.Data;
+
+namespace Answers.Tests
+{
+	/// <summary>
+	/// Points the settings folder at a new empty folder for one test.
+	/// </summary>
+	public static class TestSettings
+	{
+		public static string NewFolder()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "answers-tests-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			ExpressSettings.SettingsFolder = folder;
+			return folder;
+		}
+	}
+}
