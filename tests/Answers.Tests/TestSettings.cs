@@ -2,6 +2,10 @@ using System;
 using System.IO;
 
 using FENBENIXShared.Data;
+using Xunit;
+
+// the program keeps its state in statics, as on the device: one test at a time
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Answers.Tests
 {
