@@ -1,10 +1,14 @@
 using System.Drawing;
-using System.Windows.Forms;
 
 namespace FENBENIXShared.Controls.DataEntry
 {
+	/// <summary>
+	/// A labelled value on a RenderedControl; edited in a text box over the field.
+	/// </summary>
 	public class RenderedField
 	{
+		#region Member Variables
+
 		public string Name;
 		public string Label;
 		public int IntFieldValue;
@@ -14,6 +18,17 @@ namespace FENBENIXShared.Controls.DataEntry
 		public int OverrideFieldStart = -1;
 		protected string strFieldValue;
 
+		// where the owning control laid the label and the value out
+		internal Rectangle rcLabel = Rectangle.Empty;
+		internal Rectangle rcValue = Rectangle.Empty;
+
+		// the value as last loaded or saved, so only changed fields are saved
+		internal string savedState;
+
+		#endregion
+
+		#region Constructors
+
 		public RenderedField(string name, string value, int intValue, string label)
 		{
 			Name = name;
@@ -22,58 +37,40 @@ namespace FENBENIXShared.Controls.DataEntry
 			Label = label;
 		}
 
+		#endregion
+
+		#region Properties
+
 		public virtual string StrFieldValue
 		{
 			get { return strFieldValue; }
-			set { strFieldValue = value; }
+			set { strFieldValue = value == null ? string.Empty : value; }
 		}
-	}
 
-	public class RenderedFieldList : RenderedField
-	{
-		public event RenderedListItemSelected RenderedListItemSelected;
+		#endregion
 
-		public RenderedFieldList(string name, string value, int intValue, string label) : base(name, value, intValue, label) { }
+		#region Member Methods
 
-		public void AppendHistory(int max) { }
-		public void ClearHistory() { }
-	}
+		/// <summary>
+		/// The value as typed, less what a numeric or limited field does not take.
+		/// </summary>
+		internal string CleanText(string text)
+		{
+			if (Numeric)
+			{
+				System.Text.StringBuilder sb = new System.Text.StringBuilder();
+				foreach (char c in text)
+				{
+					if (char.IsDigit(c))
+						sb.Append(c);
+				}
+				text = sb.ToString();
+			}
+			if (LimitText > 0 && text.Length > LimitText)
+				text = text.Substring(0, LimitText);
+			return text;
+		}
 
-	public class RenderedComboBox : RenderedField
-	{
-		public RenderedComboBox(string name, string value, int intValue, string label) : base(name, value, intValue, label) { }
-	}
-
-	public class RenderedGroupBox
-	{
-		public RenderedGroupBox(string title, string name, StringAlignment alignment, bool b) { }
-	}
-
-	public class RenderedStatic
-	{
-		public int OverrideFieldStart = -1;
-
-		public RenderedStatic(string text, StringFormat format, bool b, Color color) { }
-		public RenderedStatic(string text, StringFormat format, bool b, bool b2, Color color) { }
-	}
-
-	public class CustomFormEventArgs
-	{
-		public RenderedField Item;
-		public Control EditableControl;
-	}
-
-	public class CustomFormChangeFocusArgs
-	{
-		public Control Item;
-	}
-
-	public class ExpressTextBox : TextBox
-	{
-		public Control RCParent2;
-	}
-
-	public class ExpressComboBox : ComboBox
-	{
+		#endregion
 	}
 }
