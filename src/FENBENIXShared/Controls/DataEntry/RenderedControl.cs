@@ -551,11 +551,28 @@ namespace FENBENIXShared.Controls.DataEntry
 				edit = _TextBox;
 			}
 
-			bool bHadFocus = edit.ContainsFocus;
-			edit.Visible = false;
+			bool bHadFocus = HideChild(edit);
 			if (bNotify && bHadFocus)
 				ChangeFocus(this);
 			Invalidate();
+		}
+
+		/// <summary>
+		/// Hides an edit control or the history list; if it had the focus, this control takes it.
+		/// A hidden child stays the active control of its container (and keeps the keys)
+		/// until it is taken out of the container, so it is taken out and put back.
+		/// </summary>
+		private bool HideChild(Control c)
+		{
+			bool bHadFocus = c.ContainsFocus;
+			c.Visible = false;
+			if (bHadFocus)
+			{
+				Controls.Remove(c);
+				Controls.Add(c);
+				Focus();
+			}
+			return bHadFocus;
 		}
 
 		private void TextBox_KeyPress(object sender, KeyPressEventArgs e)
@@ -624,7 +641,7 @@ namespace FENBENIXShared.Controls.DataEntry
 				return;
 
 			_HistoryField = null;
-			_HistoryList.Visible = false;
+			HideChild(_HistoryList);
 			if (bNotify)
 				ChangeFocus(this);
 			Invalidate();
