@@ -496,7 +496,7 @@ namespace Answers.Controls
 
             if (item != null)
             {
-                switch (e.SelectedIndex)
+                switch (item.ID)
                 {
                     case 0:
                         Dial();
