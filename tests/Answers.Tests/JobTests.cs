@@ -298,5 +298,137 @@ namespace Answers.Tests
 		}
 
 		#endregion
+
+		#region Dictionary
+
+		private DictionaryDetailControl LookUp(string word)
+		{
+			if (form.ViewType == MainForm.ViewTypes.FrontPage)
+				Keys(System.Windows.Forms.Keys.Down, System.Windows.Forms.Keys.Enter);
+			else
+				Menu("New " + SharedStrings.Search);
+			DictionaryFrontPageControl fp = Get<DictionaryFrontPageControl>(form, "dictionaryFrontPage");
+			fp.BeginEditMode();
+			Get<TextBox>(fp, "textBoxWord").Text = word;
+			Menu(SharedStrings.Search);
+			Assert.Equal(MainForm.ViewTypes.DictionaryDetail, form.ViewType);
+			return Get<DictionaryDetailControl>(form, "dictionaryDetail");
+		}
+
+		private static string IndexWords(DictionaryDetailControl dd)
+		{
+			string s = string.Empty;
+			for (int i = 0; i < dd.handler.GetNumItems(); i++)
+				s += dd.handler.GetItem(i) + ";";
+			return s;
+		}
+
+		[Fact]
+		public void DictionaryLookupShowsDefinitionThesaurusAndIndex()
+		{
+			Start(false);
+			DictionaryDetailControl dd = LookUp("balloon");
+			Assert.Equal("Results for: balloon", Get<Label>(dd, "labelTitle").Text);
+			Assert.Equal(DictionaryDetailControl.ViewTypes.Dictionary, dd.ViewType);
+			Assert.NotEmpty(Get<DictionaryDefinitionControl>(dd, "ddcDictionary").Parser.cmdList);
+			Assert.Same(form.mainMenuDictionaryResultsDefinition, form.Menu);
+
+			Menu(Strings.Thesaurus);
+			Assert.Equal(DictionaryDetailControl.ViewTypes.Thesaurus, dd.ViewType);
+			Assert.Contains("swell", Get<DictionaryDefinitionControl>(dd, "ddcThesaurus").Parser.SGMLText);
+
+			Menu(Strings.Index);
+			Assert.StartsWith("<< Previous 20 >>;anchor;apple;arch;balloon;bridge;", IndexWords(dd));
+			Assert.EndsWith(";valley;<< Next 20 >>;", IndexWords(dd));
+			Assert.Equal("balloon", dd.handler.GetSelectedItem().ToString());
+
+			Key(System.Windows.Forms.Keys.Down);
+			Key(System.Windows.Forms.Keys.Enter);
+			Assert.Equal("Results for: bridge", Get<Label>(dd, "labelTitle").Text);
+			Assert.Equal(DictionaryDetailControl.ViewTypes.Dictionary, dd.ViewType);
+
+			Menu(Strings.Index);
+			dd.handler.SetSelectedIndex(dd.ndxNext);
+			Key(System.Windows.Forms.Keys.Enter);
+			Assert.Equal(DictionaryDetailControl.ViewTypes.Index, dd.ViewType);
+			Assert.Equal("wander", dd.handler.GetSelectedItem().ToString());
+			Assert.EndsWith(";yarn;zephyr;<< Next 20 >>;", IndexWords(dd));
+
+			dd.handler.SetSelectedIndex(dd.ndxPrevious);
+			Key(System.Windows.Forms.Keys.Enter);
+			Assert.Equal("bridge", dd.handler.GetSelectedItem().ToString());
+		}
+
+		[Fact]
+		public void WordNotFoundOpensTheIndexAtTheClosestWord()
+		{
+			Start(false);
+			DictionaryDetailControl dd = LookUp("banana");
+			Assert.Equal(DictionaryDetailControl.ViewTypes.Index, dd.ViewType);
+			Assert.Equal("bridge", dd.handler.GetSelectedItem().ToString());
+			Menu(SharedStrings.Dictionary);
+			Assert.Empty(Get<DictionaryDefinitionControl>(dd, "ddcDictionary").Parser.cmdList);
+			Assert.Empty(Get<DictionaryDefinitionControl>(dd, "ddcThesaurus").Parser.cmdList);
+			Assert.Equal(0, History.GetItemCount());
+		}
+
+		[Fact]
+		public void HistoryShowsEarlierLookupsWithoutANewRequest()
+		{
+			Start(false);
+			LookUp("candle");
+			LookUp("meadow");
+			Start(false);
+			Keys(System.Windows.Forms.Keys.Down, System.Windows.Forms.Keys.Enter);
+			DictionaryFrontPageControl fp = Get<DictionaryFrontPageControl>(form, "dictionaryFrontPage");
+			Menu("History");
+			RenderedListControl list = Get<RenderedListControl>(fp, "rlHistory");
+			Assert.True(list.Visible);
+			Assert.Equal("meadow", list.SupportRenderedListHandler.GetItem(0));
+			Assert.Equal("candle", list.SupportRenderedListHandler.GetItem(1));
+
+			StringWriter requests = new StringWriter();
+			TestServer.Server.Log = requests;
+			Keys(System.Windows.Forms.Keys.Down, System.Windows.Forms.Keys.Enter);
+			Assert.Equal("candle", fp.SearchWord);
+			Menu(SharedStrings.Search);
+			DictionaryDetailControl dd = Get<DictionaryDetailControl>(form, "dictionaryDetail");
+			Assert.Equal("Results for: candle", Get<Label>(dd, "labelTitle").Text);
+			Assert.Contains("candle", Get<DictionaryDefinitionControl>(dd, "ddcDictionary").Parser.SGMLText);
+			TestServer.Server.Log = null;
+			Assert.Equal(string.Empty, requests.ToString());
+		}
+
+		[Fact]
+		public void PronunciationGuidePagesAndReturns()
+		{
+			Start(false);
+			DictionaryDetailControl dd = LookUp("quill");
+			TuxedoCommandBar bar = form.CommandBar;
+			Assert.True(bar.Visible);
+			int x = 0;
+			while (bar.GetItemAt(x).ID != 11)
+				x += 10;
+			typeof(Control).GetMethod("OnMouseUp", Any).Invoke(bar, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, 5, 0) });
+			Assert.Equal(MainForm.ViewTypes.PronunciationGuide, form.ViewType);
+
+			PronunciationGuideControl guide = Get<PronunciationGuideControl>(form, "pronunciationGuide");
+			Key(System.Windows.Forms.Keys.Right);
+			Assert.Equal(2, Get<int>(guide, "PageNumber"));
+			Menu("First Page");
+			Assert.Equal(1, Get<int>(guide, "PageNumber"));
+			Key(System.Windows.Forms.Keys.Left);
+			Assert.Equal(1, Get<int>(guide, "PageNumber"));
+			for (int i = 0; i < 50; i++)
+				Key(System.Windows.Forms.Keys.Right);
+			Assert.Equal(45, Get<int>(guide, "PageNumber"));
+			guide.Refresh();
+
+			Menu(SharedStrings.Back);
+			Assert.Equal(MainForm.ViewTypes.DictionaryDetail, form.ViewType);
+			Assert.Same(form.mainMenuDictionaryResultsDefinition, form.Menu);
+		}
+
+		#endregion
 	}
 }
