@@ -8,14 +8,8 @@ namespace FENBENIXShared.Data
 	/// </summary>
 	public class ChannelItem
 	{
-		public string Alias;
 		public long PurchaseExpiration = 0;
 		public long TrialExpiration = 0;
-
-		public ChannelItem(string alias)
-		{
-			Alias = alias;
-		}
 	}
 
 	/// <summary>
@@ -30,7 +24,7 @@ namespace FENBENIXShared.Data
 
 		private ChannelManagement()
 		{
-			channels["411"] = new ChannelItem("411");
+			channels["411"] = new ChannelItem();
 		}
 
 		public ChannelItem GetChannel(string alias)

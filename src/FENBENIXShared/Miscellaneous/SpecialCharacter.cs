@@ -9,7 +9,6 @@ namespace FENBENIXShared.Miscellaneous
 	{
 		public enum eType { Image, Double, CharPlusImage }
 
-		public int Code;
 		public eType Type;
 		public char Char1;
 		public char Char2;
@@ -20,7 +19,6 @@ namespace FENBENIXShared.Miscellaneous
 
 		public SpecialCharacter(int code, char mark, char letter)
 		{
-			Code = code;
 			Type = eType.Double;
 			Char1 = mark;
 			Char2 = letter;
@@ -28,7 +26,6 @@ namespace FENBENIXShared.Miscellaneous
 
 		public SpecialCharacter(int code, string resourceName)
 		{
-			Code = code;
 			Type = eType.Image;
 			Img = Utility.LoadImage(resourceName);
 		}
