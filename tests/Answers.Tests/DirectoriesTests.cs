@@ -150,6 +150,10 @@ namespace Answers.Tests
 			Down(rc, 4);
 			Assert.True(rc.MoveRight(false));
 			Assert.Equal(new object[] { "1 Main St" }, rc.Controls.OfType<ListBox>().Single().Items.Cast<object>().ToArray());
+			dc2.ClearHistory();
+			dc2.RestoreLastEntries();
+			Assert.True(rc.MoveRight(false));
+			Assert.Equal(new object[] { SharedStrings.NoHistory }, rc.Controls.OfType<ListBox>().Single().Items.Cast<object>().ToArray());
 
 			Show(dc2, DirectoriesControl.ViewType.Business, "rcFindBusiness");
 			Assert.Equal("1 Main St", Get<RenderedField>(dc2, "rfFindBusinessAddress").StrFieldValue);

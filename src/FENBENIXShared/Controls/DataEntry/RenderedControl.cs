@@ -773,6 +773,20 @@ namespace FENBENIXShared.Controls.DataEntry
 			Invalidate();
 		}
 
+		/// <summary>
+		/// Drops the kept history of the named field, leaving its kept value.
+		/// </summary>
+		internal static void ClearSavedHistory(string strName)
+		{
+			Dictionary<string, string[]> store = ReadStore();
+			string[] values;
+			if (!store.TryGetValue(strName, out values) || values.Length <= 2)
+				return;
+
+			store[strName] = new string[] { values[0], values[1] };
+			WriteStore(store);
+		}
+
 		private static string[] FieldValues(RenderedField field)
 		{
 			List<string> values = new List<string>();

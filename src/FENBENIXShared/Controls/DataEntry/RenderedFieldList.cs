@@ -44,6 +44,7 @@ namespace FENBENIXShared.Controls.DataEntry
 		public void ClearHistory()
 		{
 			history.Clear();
+			RenderedControl.ClearSavedHistory(Name);
 		}
 
 		/// <summary>
