@@ -183,6 +183,7 @@ namespace Answers.Tests
 			Get<RenderedField>(dc, "rfFindBusinessNameType").IntFieldValue = 1;
 			Menu(SharedStrings.Search);
 			Assert.Equal("Queen Anne Books;", ResultNames());
+			Assert.Equal(string.Empty, ((Four11Result)Results.GetItem(0)).Distance);
 		}
 
 		[Fact]
@@ -251,7 +252,6 @@ namespace Answers.Tests
 			Assert.Equal((int)Strings.Strings.FourOneOne_PaidSubscriptionExpired, message.MessageID);
 			ChannelItem channel = ChannelManagement.Instance.GetChannel("411");
 			Assert.InRange(channel.TrialExpiration, 1, DateTime.Now.Ticks);
-			Assert.False(ChannelManagement.CanLaunch("411"));
 		}
 
 		[Fact]

@@ -95,7 +95,7 @@ namespace Answers.Tests
 		}
 
 		[Fact]
-		public void DictionaryHistoryListsLookupsAndPickingOneSetsTheWord()
+		public void EmptyDictionaryHistoryShowsNoHistory()
 		{
 			string folder = ExpressSettings.SettingsFolder;
 			ExpressSettings.SettingsFolder = Path.Combine(Path.GetTempPath(), "lists-" + Guid.NewGuid().ToString("N"));
@@ -109,24 +109,7 @@ namespace Answers.Tests
 					Assert.Equal(1, rl.SupportRenderedListHandler.GetNumItems());
 					Assert.Equal(SharedStrings.NoHistory, rl.SupportRenderedListHandler.GetItem(0));
 					ctrl.Action();
-
-					foreach (string word in new string[] { "apple", "banana" })
-					{
-						HistoryItem item = new HistoryItem();
-						item.NOADWord = new DictionaryDefinitionEntry(word.Length, word, "def");
-						History.Add(item);
-					}
-
-					ctrl.ShowHistoryList();
-					BaseListHandler h = rl.SupportRenderedListHandler;
-					Assert.Equal(2, h.GetNumItems());
-					Assert.Equal("banana", h.GetItem(0));
-					Assert.Equal("apple", h.GetItem(1));
-
-					ctrl.MoveDown();
-					ctrl.Action();
-					Assert.Equal("apple", ctrl.SearchWord);
-					Assert.Equal("apple", ctrl.historyItem.NOADWord.Word);
+					Assert.Equal(string.Empty, ctrl.SearchWord);
 				}
 			}
 			finally

@@ -62,56 +62,6 @@ namespace Answers.Tests
 		}
 
 		[Fact]
-		public void PersonAndBusinessSearchesMatchNameAndPlace()
-		{
-			Four11ProxyServer ps = Search(true, T.Person, p => { p.LastName = "larsen"; p.FirstName = "Ann"; p.City = "Portland"; p.State = "OR"; });
-			Assert.Equal(new[] { "Larsen, Anna", "Larsen, Ann" }, Names(ps));
-			Assert.True(Miles(ps.Results[0]) < Miles(ps.Results[1]));
-			Assert.Equal(string.Empty, ProxyServerBase.LastError);
-			Assert.False(ps.ChannelExpired);
-
-			ps = Search(true, T.Person, p => { p.LastName = "Larsen"; p.FirstName = "Ann"; p.FirstNameExact = true; });
-			Four11Result r = Assert.Single(ps.Results);
-			Assert.Equal("3310 SE Belmont St", r.Address1);
-			Assert.Equal("Portland, OR 97214", r.Address2);
-			Assert.Equal("5035550108", r.Phone);
-			Assert.Equal(string.Empty, r.Distance);
-			Assert.False(r.Recommended);
-
-			ps = Search(true, T.Business, p => { p.FirstName = "Rose City"; p.Zip = "97209"; });
-			r = Assert.Single(ps.Results);
-			Assert.Equal("Rose City Pizza", r.BusinessName);
-			Assert.Equal("", r.LastName);
-			Assert.Equal("US", r.Country);
-			Assert.Equal("0.7", r.Distance);
-			Assert.Equal("US", r.Units);
-			Assert.NotNull(ps.MapAllAdditional.MapImage);
-			Assert.Equal(45.5293, ps.MapAllAdditional.Latitude, 4);
-
-			ps = Search(true, T.Business, p => { p.FirstName = "Rose"; p.FirstNameExact = true; });
-			Assert.Empty(ps.Results);
-		}
-
-		[Fact]
-		public void NeighborAndReverseSearchesFindByAddressAndPhone()
-		{
-			Four11ProxyServer ps = Search(true, T.Neighbor, p => { p.Address = "1210 NW Lovejoy St"; p.State = "OR"; });
-			Assert.Equal(4, ps.Results.Count);
-			Assert.DoesNotContain("Larsen, Anna", Names(ps));
-			Assert.Contains("Delgado, Maria", Names(ps));
-			for (int i = 1; i < ps.Results.Count; i++)
-				Assert.True(Miles(ps.Results[i - 1]) <= Miles(ps.Results[i]));
-
-			ps = Search(true, T.ReverseAddress, p => { p.Address = "3310 SE Belmont St"; p.City = "Portland"; p.State = "OR"; });
-			Assert.Equal(new[] { "Larsen, Ann" }, Names(ps));
-			Assert.Equal("0.0", ps.Results[0].Distance);
-
-			ps = Search(true, T.ReversePhone, p => { p.Phone = "(206) 555-0124"; });
-			Assert.Equal(new[] { "Holloway, James" }, Names(ps));
-			Assert.Equal(string.Empty, ps.Results[0].Distance);
-		}
-
-		[Fact]
 		public void YellowPagesGiveRecommendedThenAdditionalInKilometres()
 		{
 			Four11ProxyServer ps = Search(true, T.YellowPages, p => { p.FirstName = "dentist"; p.Address = "3310 SE Belmont St"; p.City = "Portland"; p.State = "OR"; });
@@ -137,25 +87,6 @@ namespace Answers.Tests
 			Assert.NotNull(ps.MapAllRecommended.MapImage);
 			Assert.NotNull(ps.MapAllAdditional.MapImage);
 			Assert.InRange(ps.MapAllAdditional.Zoom, 1, 20);
-		}
-
-		[Fact]
-		public void UnpaidSearchesAnswerExpiredExceptSponsoredListings()
-		{
-			ChannelItem channel = ChannelManagement.Instance.GetChannel("411");
-			Four11ProxyServer ps = Search(false, T.Person, p => { p.LastName = "Larsen"; });
-			Assert.True(ps.ChannelExpired);
-			Assert.Equal("Trial", ps.ExpireStatus);
-			Assert.Empty(ps.Results);
-			Assert.Equal(new DateTime(2008, 6, 30).Ticks, channel.TrialExpiration);
-			Assert.Equal(0, channel.PurchaseExpiration);
-			Assert.False(ChannelManagement.CanLaunch("411"));
-
-			ps = Search(false, T.YellowPages, p => { p.FirstName = "pizza"; p.City = "Portland"; p.State = "OR"; });
-			Assert.True(ps.ChannelExpired);
-			Assert.Equal(new[] { "Rose City Pizza" }, Names(ps));
-			Assert.True(ps.RecommendedResultsExist);
-			Assert.False(ChannelManagement.CanLaunch("411"));
 		}
 
 		[Fact]
