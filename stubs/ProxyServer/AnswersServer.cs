@@ -110,11 +110,6 @@ namespace ProxyServerStub
 			_Thread.Start();
 		}
 
-		public void Stop()
-		{
-			_Listener.Close();
-		}
-
 		private void Serve()
 		{
 			while (_Listener.IsListening)

@@ -10,11 +10,6 @@ namespace FENBENIXShared.Data
 			Name = name;
 			Abbreviation = abbreviation;
 		}
-
-		public override string ToString()
-		{
-			return Name;
-		}
 	}
 
 	public class StateIdentifier

@@ -5,7 +5,6 @@ namespace FENBENIXShared.Forms
 	/// </summary>
 	public enum CommonViewType
 	{
-		None,
 		Address
 	}
 }

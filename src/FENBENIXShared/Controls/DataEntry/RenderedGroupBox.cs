@@ -10,7 +10,6 @@ namespace FENBENIXShared.Controls.DataEntry
 		#region Member Variables
 
 		public string Title;
-		public string Name;
 		public StringAlignment Alignment;
 		public bool Framed;
 
@@ -23,7 +22,6 @@ namespace FENBENIXShared.Controls.DataEntry
 		public RenderedGroupBox(string title, string name, StringAlignment alignment, bool framed)
 		{
 			Title = title;
-			Name = name;
 			Alignment = alignment;
 			Framed = framed;
 		}
