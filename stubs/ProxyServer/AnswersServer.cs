@@ -32,7 +32,7 @@
 //           | [MAP] [start] [data] [mapID] [centre latitude] [centre longitude] [zoom]
 //             [radius] [inline] [WxH] [byte count] <PNG bytes> delimiter
 //
-// GET /express30_oxford.php?cmd=noad_sc&ver=..&p1=word|id&p2=<value>&p3=<limit>&p4=next|prev
+// GET /express30_oxford.php?cmd=noad_sc&ver=..&p1=word|id&p2=<url-encoded value>&p3=<limit>&p4=next|prev
 //   Delimiter "!@~". No START token:
 //     [error:reason]                          a malformed request
 //   or

@@ -27,7 +27,7 @@ namespace Answers.Tests
 
 			DictionaryDefinitionEntry d = new DictionaryDefinitionEntry(7, "cat", "a small animal");
 			Assert.Equal("<Name> has sent you a Pocket Express Word Search Result: a small animal - <Message>" + SharedStrings.SMSTagLine, d.ProvideSmsMessage());
-			Assert.Contains("Word:a small animal\n\n" + SharedStrings.EmailTagLine, d.ProvideEmailBody());
+			Assert.Contains("Word:cat\n\na small animal\n\n" + SharedStrings.EmailTagLine, d.ProvideEmailBody());
 			Assert.Equal("Pocket Express Word Search Result", d.ProvideEmailSubject());
 		}
 
@@ -133,6 +133,12 @@ namespace Answers.Tests
 			Assert.Contains("[informal]", text);
 			Assert.Contains("'curiosity killed the cat'", text);
 			AssertPaired(text);
+
+			// <dn> has no closing tag and </sense> here none opening: the text after each keeps the style around it
+			SGMLParser parser = new SGMLParser();
+			parser.BuildElementList("<ex><dn>2</ex>tail");
+			Assert.Equal(OXFORD_DEFINITION.COMMANDS.BLACK, parser.cmdList[parser.cmdList.Count - 2]);
+			Assert.EndsWith("cat end", Rendered("<hw>cat</hw></sense> end", false));
 
 			string oawt = "<entry><hw>cat</hw> <ps>noun</ps> <synG><syn>kitten</syn>, <syn>moggy</syn></synG>" +
 				"<specialFeature type=\"usage_notes\"><head><b>Note</b> Title to hide</head><p>say puss</p></specialFeature></entry>";

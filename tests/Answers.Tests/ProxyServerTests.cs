@@ -126,6 +126,15 @@ namespace Answers.Tests
 			Assert.Equal(string.Empty, ProxyServerBase.LastError);
 		}
 
+		// an answer as the server sent it
+		private class Answer : DictionaryProxyServer
+		{
+			public Answer(string text)
+			{
+				dataStream = new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(text));
+			}
+		}
+
 		private static List<string> Words(List<DictionaryIndexEntry> entries)
 		{
 			return entries.ConvertAll(e => e.Word);
@@ -154,6 +163,11 @@ namespace Answers.Tests
 			Assert.Equal(string.Empty, DictionarySettings.AWTWord.Definition);
 			Assert.Equal(new[] { "anchor" }, Words(DictionarySettings.ItemsBefore));
 			Assert.Equal("arch", DictionarySettings.ItemsAfter[0].Word);
+
+			// fewer entries before the word than the count says
+			new Answer("3102!@~apple!@~<hw>apple</hw>!@~!@~!@~!@~3102!@~apple!@~before-3!@~3101!@~anchor!@~after-2!@~3103!@~arch!@~3104!@~balloon!@~").ProcessResults();
+			Assert.Equal(new[] { "anchor" }, Words(DictionarySettings.ItemsBefore));
+			Assert.Equal(new[] { "arch", "balloon" }, Words(DictionarySettings.ItemsAfter));
 		}
 
 		[Fact]

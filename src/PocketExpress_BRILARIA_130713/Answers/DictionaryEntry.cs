@@ -108,6 +108,8 @@ namespace Answers.Data
 			text.Append("<Message>");
 			text.Append("\n\n");
 			text.Append("Word:");
+			text.Append(this.Word);
+			text.Append("\n\n");
 			text.Append(this.Definition);
 			text.Append("\n\n");
 			text.Append(SharedStrings.EmailTagLine);

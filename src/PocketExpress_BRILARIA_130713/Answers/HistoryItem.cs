@@ -68,7 +68,7 @@ namespace Answers.Data
 			this.SearchWord = DictionarySettings.SearchWord;
 			if (this.SearchWord.Length == 0)
 			{
-				this.SearchWord = this.NOADWord.Word;
+				this.SearchWord = DictionarySettings.NOADWord.Word;
 			}
 
 			this.ClosestWord.ID = DictionarySettings.ClosestWord.ID;

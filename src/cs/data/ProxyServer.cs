@@ -609,7 +609,7 @@ namespace Answers.Server
 			result.Append("&p1=");
 			result.Append(pattern);
 			result.Append("&p2=");
-			result.Append(curItem);
+			result.Append(Utility.EncodeURL(new StringBuilder(curItem)));
 			result.Append("&p3=");
 			result.Append(resultLimit);
 			result.Append("&p4=");
@@ -654,6 +654,7 @@ namespace Answers.Server
 				Data.DictionarySettings.ClosestWord.Word = Data.SGMLParser.SGMLParser.DecodeString(split);
 
 				split = ParseToken(dataStream);
+				bool bAfterRead = false;
 
 				if (split.IndexOf("before-") >= 0)
 				{
@@ -662,7 +663,10 @@ namespace Answers.Server
 					{
 						split = ParseToken(dataStream);
 						if (split.IndexOf("after-") == 0)
+						{
+							bAfterRead = true;
 							break;
+						}
 
 						int id = Utility.ParseInteger(split);
 						split = ParseToken(dataStream);
@@ -671,7 +675,8 @@ namespace Answers.Server
 					}
 				}
 
-				split = ParseToken(dataStream);
+				if (!bAfterRead)
+					split = ParseToken(dataStream);
 
 				if (split.IndexOf("after-") >= 0)
 				{
@@ -682,7 +687,7 @@ namespace Answers.Server
 						int id = Utility.ParseInteger(split);
 						split = ParseToken(dataStream);
 
-						Data.DictionaryIndexEntry newEntry = new Data.DictionaryIndexEntry(id, split);
+						Data.DictionaryIndexEntry newEntry = new Data.DictionaryIndexEntry(id, Data.SGMLParser.SGMLParser.DecodeString(split));
 						Data.DictionarySettings.ItemsAfter.Add(newEntry);
 					}
 				}

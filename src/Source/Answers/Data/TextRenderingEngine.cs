@@ -338,7 +338,8 @@ namespace Answers.Data
 			{
 				strText = strText.TrimEnd();
 
-				g.DrawString(strText, currentFont, Constants.BlackBrush, rc);
+				using (SolidBrush brush = new SolidBrush(TextColor))
+					g.DrawString(strText, currentFont, brush, rc);
 			}
 
 			UpdateXFromSize(xAppendSpace);
@@ -387,6 +388,8 @@ namespace Answers.Data
 			
 			if (y != -1)
 				CurY = y;
+
+			currentFont = Constants.FontNormal;
 
 			// Find all special characters
 			int pos = ContainsSpecialCharacters(strText);

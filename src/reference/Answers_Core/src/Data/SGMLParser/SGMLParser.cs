@@ -51,6 +51,7 @@ namespace Answers.Data.SGMLParser
         public Boolean BuildElementList(string strSGMLText)
         {
             nEtymCount = 0;
+            lh_forceNewLine = false;
             SGMLText = strSGMLText;
 
             // Parsing context is the area left to parse
@@ -93,7 +94,8 @@ namespace Answers.Data.SGMLParser
                         displayHint = new OxfordDefinitionElement();
 
                         ProcessOpenTag(strSGMLText, element, displayHint, attribValue, false);
-                        displayHintList.Add(displayHint);
+                        if (!strSGMLText.Substring(element.ndxStart, element.Width).Equals("dn"))
+                            displayHintList.Add(displayHint);
 
                         //Compute the displaytype
                         if (displayHint.displayStyle != -2)
@@ -160,7 +162,8 @@ namespace Answers.Data.SGMLParser
 
                         ProcessCloseTag(strSGMLText, element);
 
-                        displayHintList.RemoveAt(displayHintList.Count - 1);
+                        if (displayHintList.Count > 0)
+                            displayHintList.RemoveAt(displayHintList.Count - 1);
 
                         break;
 
@@ -209,9 +212,9 @@ namespace Answers.Data.SGMLParser
 
                 }
 
-            } while (parsingContext.ndxStart < parsingContext.ndxEnd);
+            } while (parsingContext.ndxStart <= parsingContext.ndxEnd);
 
-            return true;
+            return elementType != ET_ERROR;
         }
 
         private void ProcessCloseTag(string strSGMLText, SubString element)
@@ -620,10 +623,13 @@ namespace Answers.Data.SGMLParser
                 }
                 else if (sElementName.Equals("listings"))
                 {
-                    if (lh_forceNewLine)
-                        cmdList.Add(OXFORD_DEFINITION.COMMANDS.NEW_LINE);
-                    else
-                        lh_forceNewLine = true;
+                    if (addCommands)
+                    {
+                        if (lh_forceNewLine)
+                            cmdList.Add(OXFORD_DEFINITION.COMMANDS.NEW_LINE);
+                        else
+                            lh_forceNewLine = true;
+                    }
                     displayHint.displayStyle = OXFORD_DEFINITION.DISPLAY_STYLE_TAG.BOLD;
                 }
                 else if (sElementName.Equals("cs"))
@@ -632,7 +638,7 @@ namespace Answers.Data.SGMLParser
                 }
                 else if (sElementName.Equals("synG"))
                 {
-                    cmdList.Add(OXFORD_DEFINITION.COMMANDS.NEW_LINE);
+                    if (addCommands) cmdList.Add(OXFORD_DEFINITION.COMMANDS.NEW_LINE);
                 }
             }
 
@@ -698,6 +704,7 @@ namespace Answers.Data.SGMLParser
 
                     if (c == '>')
                     {
+                        attribValue.ndxStart = attribValue.ndxEnd = i;
                         parsingContext.ndxStart = ++i;
                         return (ET_OPENTAG);
                     }
@@ -709,9 +716,11 @@ namespace Answers.Data.SGMLParser
 
                         attribName.ndxEnd = i;
 
+                        i = SkipWhiteSpace(strSGMLText, i);
+
                         if (strSGMLText[i] != '=') return ET_ERROR;
 
-                        i++;
+                        i = SkipWhiteSpace(strSGMLText, i + 1);
 
                         bQuoted = false;
 
@@ -778,6 +787,10 @@ namespace Answers.Data.SGMLParser
                     if ((strSGMLText[i] == '<') && (strSGMLText[i + 1] == ' '))
                         i++;
                 }
+
+                // the last character of the text ends it
+                if (i == parsingContext.ndxEnd && strSGMLText[i] != '<')
+                    i++;
 
                 element.ndxEnd = i;
 
@@ -855,7 +868,6 @@ namespace Answers.Data.SGMLParser
             sb = sb.Replace("&acaron;", ((char)(0xfeef)).ToString());
             sb = sb.Replace("&auml;", ((char)(0xe4)).ToString());
             sb = sb.Replace("&glottalstop;", ((char)(0x0B4)).ToString());
-            sb = sb.Replace("&amp;", "&");
 
             sb = sb.Replace("&amacracute;", ((char)(0xfefa)).ToString());
             sb = sb.Replace("&abreve;", ((char)(0x0103)).ToString());
@@ -1009,6 +1021,7 @@ namespace Answers.Data.SGMLParser
             sb = sb.Replace("&neq;", ((char)(0x2260)).ToString());
             sb = sb.Replace("&trli;", "||");
             sb = sb.Replace("&udtr;", ((char)(0xfee5)).ToString());
+            sb = sb.Replace("&amp;", "&");
 
             return sb.ToString();
         }
