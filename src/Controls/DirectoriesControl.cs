@@ -402,6 +402,7 @@ namespace Answers.Controls
 			rcFindBusiness.SaveControlValues();
 			rcFindNeighbor.SaveControlValues();
 			rcReverseAddress.SaveControlValues();
+			rcReversePhone.SaveControlValues();
 			rcYellowPages.SaveControlValues();
 		}
 		public void AppendNearHistory()
@@ -777,6 +778,12 @@ namespace Answers.Controls
 						rfFindBusinessState.StrFieldValue = nhi.State;
 						rfFindBusinessZip.StrFieldValue = nhi.Zip;
 					}
+					else if (Type == ViewType.Neighbor)
+					{
+						rfFindNeighborCity.StrFieldValue = nhi.City;
+						rfFindNeighborState.StrFieldValue = nhi.State;
+						rfFindNeighborZip.StrFieldValue = nhi.Zip;
+					}
 					else if (Type == ViewType.YellowPages)
 					{
 						rfYellowPagesCity.StrFieldValue = nhi.City;
@@ -1049,6 +1056,8 @@ namespace Answers.Controls
 					return rcFindBusiness.MoveRight(bRocker);
 				case ViewType.ReverseAddress:
 					return rcReverseAddress.MoveRight(bRocker);
+				case ViewType.ReversePhone:
+					return rcReversePhone.MoveRight(bRocker);
 				case ViewType.YellowPages:
 					return rcYellowPages.MoveRight(bRocker);
 				default:

@@ -265,6 +265,9 @@ namespace Answers.Tests
 			RenderedListControl popup = Get<RenderedListControl>(Get<SearchResultsControl>(form, "searchResultsControl"), "rlMenu");
 			Assert.True(popup.Visible);
 			Assert.Equal(5, popup.SupportRenderedListHandler.GetNumItems());
+			Keys(System.Windows.Forms.Keys.Left, System.Windows.Forms.Keys.Enter);
+			Assert.True(popup.Visible);
+			Assert.DoesNotContain("phone:", output.ToString());
 			Key(System.Windows.Forms.Keys.Enter);
 			Assert.False(popup.Visible);
 			Menu(SharedStrings.Map);
@@ -397,6 +400,14 @@ namespace Answers.Tests
 			Assert.Contains("candle", Get<DictionaryDefinitionControl>(dd, "ddcDictionary").Parser.SGMLText);
 			TestServer.Server.Log = null;
 			Assert.Equal(string.Empty, requests.ToString());
+
+			// with the arrow chosen, a click on the word field edits the word
+			Menu("New " + SharedStrings.Search);
+			Key(System.Windows.Forms.Keys.Right);
+			System.Drawing.Rectangle field = Get<System.Drawing.Rectangle>(fp, "rcField");
+			typeof(Control).GetMethod("OnMouseUp", Any).Invoke(fp, new object[] { new MouseEventArgs(MouseButtons.Left, 1, field.X + 5, field.Y + 5, 0) });
+			Assert.True(Get<TextBox>(fp, "textBoxWord").Visible);
+			Assert.False(list.Visible);
 		}
 
 		[Fact]

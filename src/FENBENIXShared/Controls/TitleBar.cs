@@ -12,6 +12,7 @@ namespace FENBENIXShared.Controls
 	{
 		protected override void OnTextChanged(System.EventArgs e)
 		{
+			base.OnTextChanged(e);
 			Invalidate();
 		}
 
@@ -22,6 +23,7 @@ namespace FENBENIXShared.Controls
 			StringFormat sf = new StringFormat();
 			sf.LineAlignment = StringAlignment.Center;
 			e.Graphics.DrawString(Text, Constants.FontTallBold, Constants.BlackBrush, ClientRectangle, sf);
+			sf.Dispose();
 		}
 	}
 }

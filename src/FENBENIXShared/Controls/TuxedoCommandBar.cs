@@ -81,6 +81,7 @@ namespace FENBENIXShared.Controls
 				if (i > 0)
 					g.DrawLine(Constants.SeparatorLinePen, rc.X, 2, rc.X, Height - 2);
 			}
+			sf.Dispose();
 		}
 	}
 }

@@ -25,6 +25,7 @@ namespace FENBENIXShared.Handler_Support
 				rc.Width - Configuration.ScaleX(8), rc.Height);
 			g.DrawString(_Items[ndx].ToString(), Constants.FontNormal, Constants.BlackBrush, rcText, strfmt);
 			g.DrawLine(Constants.SeparatorLinePen, rc.X, rc.Bottom - 1, rc.Right, rc.Bottom - 1);
+			strfmt.Dispose();
 		}
 	}
 }

@@ -26,6 +26,7 @@ namespace FENBENIXShared.Handler_Support
 			Rectangle rcText = new Rectangle(rc.X + Configuration.ScaleX(5), rc.Y,
 				rc.Width - Configuration.ScaleX(5), rc.Height);
 			g.DrawString(_Items[ndx].ToString(), Constants.FontNormal, Constants.BlackBrush, rcText, strfmt);
+			strfmt.Dispose();
 
 			if (DrawItemSeparators && (ndx < _Items.Count - 1))
 			{

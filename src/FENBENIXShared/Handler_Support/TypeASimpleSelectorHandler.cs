@@ -71,6 +71,7 @@ namespace FENBENIXShared.Handler_Support
 					g.DrawString(items[i], font, Constants.BlackBrush, rcTab, strfmt);
 				}
 			}
+			strfmt.Dispose();
 		}
 	}
 }

@@ -65,6 +65,7 @@ namespace Answers.Controls
 				Rectangle temp = this.ClientRectangle;
 				temp.Y += 10;
 				g.DrawString(message, Constants.FontTallBold, Constants.RedBrush, temp, format);
+				format.Dispose();
 			}
 			else
 			{

@@ -929,7 +929,7 @@ namespace Answers.Controls
 
 			engine.ForceNewLine();
 			engine.DrawBold(Col2StartX, -1, "forty ");
-			engine.DrawNormal("/'fôrte/");
+			engine.DrawNormal("/'fôrtē/");
 		}
 
 		#endregion
@@ -1097,7 +1097,7 @@ namespace Answers.Controls
 		{
 			engine.DrawNormal(CharStartX, -1, "N");
 
-			engine.DrawBold(Col2StartX, -1, "en route");
+			engine.DrawBold(Col2StartX, -1, "en route ");
 			engine.DrawNormal("/äN 'rﻷt/");
 
 			engine.ForceNewLine();
@@ -1125,7 +1125,7 @@ namespace Answers.Controls
 		{
 			engine.DrawNormal(CharStartX, -1, "œ");
 
-			engine.DrawBold(Col2StartX, -1, "hors d'oeuvre");
+			engine.DrawBold(Col2StartX, -1, "hors d'oeuvre ");
 			engine.DrawNormal("/ôr 'dœvrə/");
 
 			engine.ForceNewLine();

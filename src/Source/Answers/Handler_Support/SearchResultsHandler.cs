@@ -63,6 +63,7 @@ namespace Answers.Handler_Support
 				fmtRight.FormatFlags = StringFormatFlags.NoWrap;
 				g.DrawString(strDistance, Constants.FontNormal, Constants.BlackBrush,
 					new Rectangle(nLeft, nTop, nWidth, Constants.FontBoldHeight), fmtRight);
+				fmtRight.Dispose();
 			}
 
 			g.DrawString(item.Name, Constants.FontBold, Constants.BlackBrush,
@@ -80,6 +81,7 @@ namespace Answers.Handler_Support
 			g.DrawString(strAddress, Constants.FontNormal, Constants.BlackBrush,
 				new Rectangle(nLeft, nTop, nWidth, Constants.FontNormalHeight), strfmt);
 			g.DrawLine(Constants.SeparatorLinePen, rc.X, rc.Bottom - 1, rc.Right, rc.Bottom - 1);
+			strfmt.Dispose();
 		}
 	}
 }

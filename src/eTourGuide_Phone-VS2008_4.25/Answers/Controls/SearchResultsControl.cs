@@ -158,6 +158,7 @@ namespace Answers.Controls
         // -------------------------------------------------------------------
         protected override void OnResize(EventArgs e)
         {
+            base.OnResize(e);
             if (Configuration.IsPortraitScreen)
             {
                 ctrlDetail.Height =
@@ -406,6 +407,8 @@ namespace Answers.Controls
         private void CloseMenu()
         {
             rlMenu.Hide();
+            if (ActiveControl == rlMenu)
+                ActiveControl = rlSearchResults;
         }
 
         #region Event Handlers

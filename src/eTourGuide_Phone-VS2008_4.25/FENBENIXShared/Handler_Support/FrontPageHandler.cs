@@ -108,6 +108,7 @@ namespace FENBENIXShared.Handler_Support
             if (image != null)
             {
                 rc.X += Configuration.ScaleX(2);
+                rc.Width -= Configuration.ScaleX(2);
                 int nTop = rc.Y + ((rc.Height / 2) - (image.Height / 2));
                 nOffset = image.Width;
                 Utility.DrawImageTransparent(g, image, rc.X, nTop);
@@ -117,7 +118,9 @@ namespace FENBENIXShared.Handler_Support
             strfmt.Alignment = StringAlignment.Near;
             strfmt.LineAlignment = StringAlignment.Center;
             rc.X += nOffset + 5;
+            rc.Width -= nOffset + 5;
             g.DrawString(strValue, font, Constants.BlackBrush, rc, strfmt);
+            strfmt.Dispose();
             g.DrawLine(Constants.SeparatorLinePen, 0, rc.Bottom - 1, rc.Right, rc.Bottom - 1);
         }
     }

@@ -36,7 +36,7 @@ namespace Answers.Controls
         private Rectangle rcField = Rectangle.Empty;
         private Rectangle rcHistory = Rectangle.Empty;
 
-        private static int imgYPos = 0;
+        private int imgYPos = 0;
 
         public HistoryItem historyItem = null;
 
@@ -136,6 +136,8 @@ namespace Answers.Controls
 
         protected override void OnResize(EventArgs e)
         {   
+            base.OnResize(e);
+            imgYPos = 0;
             if(EditMode)
             {
                 rcField = Rectangle.Empty;
@@ -328,6 +330,7 @@ namespace Answers.Controls
 
             this.rlHistory.MenuControl = true;
             this.rlHistory.SupportRenderedListHandler = popupHandler;
+            this.rlHistory.ListItemSelected -= new FENBENIXShared.Controls.ListItemSelected(rlHistory_ListItemSelected);
             this.rlHistory.ListItemSelected += new FENBENIXShared.Controls.ListItemSelected(rlHistory_ListItemSelected);
 
             this.rlHistory.Location = new Point(rcField.Left+10, rcField.Bottom);
@@ -379,8 +382,8 @@ namespace Answers.Controls
 
             if(rcField.Contains(e.X, e.Y))
             {
-                BeginEditMode();
                 Index = 0;
+                BeginEditMode();
                 Invalidate();
             }
         }

@@ -231,6 +231,7 @@ namespace Answers.Controls
                         rc.Y += Constants.FontNormalHeight;
                     }
                 }
+                format.Dispose();
             }
 
             if(memGraphics.CanDoubleBuffer())
