@@ -367,7 +367,7 @@ namespace Answers.Server
 
 						split = ParseToken(dataStream);
 						if (split.Equals("ADDITIONAL"))
-							returnScore = ProcessSearchResults(true, false);
+							returnScore |= ProcessSearchResults(true, false);
 					}
 				}
 				else
