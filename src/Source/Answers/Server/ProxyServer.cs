@@ -153,9 +153,8 @@ namespace Answers.Server
 
 			if (Address.Length > 0)
 			{
-				string address = Address;
 				result.Append(":addr=");
-				result.Append(address); // Address
+				result.Append(Address); // Address
 			}
 
 			if (City.Length > 0)
@@ -195,9 +194,8 @@ namespace Answers.Server
 
 			if (Address.Length > 0)
 			{
-				string address = Address;
 				result.Append(":addr=");
-				result.Append(address); // Address
+				result.Append(Address); // Address
 			}
 
 			if (City.Length > 0)
@@ -229,9 +227,8 @@ namespace Answers.Server
 
 			if (Address.Length > 0)
 			{
-				string address = Address;
 				result.Append(":addr=");
-				result.Append(address); // Address
+				result.Append(Address); // Address
 			}
 
 			if (City.Length > 0)
@@ -263,9 +260,8 @@ namespace Answers.Server
 
 			if (Address.Length > 0)
 			{
-				string address = Address;
 				result.Append(":addr=");
-				result.Append(address); // Address
+				result.Append(Address); // Address
 			}
 
 			if (City.Length > 0)
@@ -318,9 +314,8 @@ namespace Answers.Server
 
 			if (Address.Length > 0)
 			{
-				string address = Address;
 				result.Append(":str=");
-				result.Append(address); // Address
+				result.Append(Address); // Address
 			}
 
 			if (City.Length > 0)
@@ -352,7 +347,7 @@ namespace Answers.Server
 			// Clear out existing results
 			Results.Clear();
 
-			bool returnScore = false;
+			bool bSuccess = false;
 			if (SkipToStart(dataStream))
 			{
 				if (Type == Four11Type.YellowPages)
@@ -363,16 +358,16 @@ namespace Answers.Server
 					else
 					{
 						if (split.Equals("RECOMMENDED"))
-							returnScore = ProcessSearchResults(true, true);
+							bSuccess = ProcessSearchResults(true, true);
 
 						split = ParseToken(dataStream);
 						if (split.Equals("ADDITIONAL"))
-							returnScore |= ProcessSearchResults(true, false);
+							bSuccess |= ProcessSearchResults(true, false);
 					}
 				}
 				else
 				{
-					returnScore = ProcessSearchResults(true, false);
+					bSuccess = ProcessSearchResults(true, false);
 				}
 
 				if (Results.Count > 0)
@@ -381,12 +376,12 @@ namespace Answers.Server
 				}
 			}
 
-			return returnScore;
+			return bSuccess;
 		}
 
 		protected bool ProcessSearchResults(bool bSupportsMapAll, bool bRecommended)
 		{
-			bool returnScore = false;
+			bool bSuccess = false;
 			string split = ParseToken(dataStream);
 			if (split.StartsWith("mismatches-"))
 			{
@@ -515,9 +510,9 @@ namespace Answers.Server
 					}
 				}
 
-				returnScore = true;
+				bSuccess = true;
 			}
-			return returnScore;
+			return bSuccess;
 		}
 
 		protected void ProcessMapAllData(MapAllData data)
@@ -589,8 +584,6 @@ namespace Answers.Server
 		{
 			string pattern = string.Empty;
 			string curItem = string.Empty;
-			string resultLimit = string.Empty;
-			string nextItems = string.Empty;
 			if (ID == -1)
 			{
 				pattern = "word";
@@ -602,18 +595,15 @@ namespace Answers.Server
 				curItem = ID.ToString();
 			}
 
-			resultLimit = ResultLimit;
-			nextItems = GetNext ? "next" : "prev";
-
 			StringBuilder result = new StringBuilder(base.ConstructURL() + base.ConstructCommonURLComponents(Command));
 			result.Append("&p1=");
 			result.Append(pattern);
 			result.Append("&p2=");
 			result.Append(Utility.EncodeURL(new StringBuilder(curItem)));
 			result.Append("&p3=");
-			result.Append(resultLimit);
+			result.Append(ResultLimit);
 			result.Append("&p4=");
-			result.Append(nextItems);
+			result.Append(GetNext ? "next" : "prev");
 			return result.ToString();
 		}
 

@@ -24,7 +24,7 @@ namespace Answers.Data.SGMLParser
 		public class COMMANDS
 		{
 			public const int STRING_TRUNK = 10;
-			public const int NEW_LINE_IF_NEEEDED = 11;
+			public const int NEW_LINE_IF_NEEDED = 11;
 			public const int NEW_LINE_AFTER = 12;
 			public const int NEW_LINE_BEFORE = 13;
 			public const int ENUMERATE_OL_DIGIT = 14;
@@ -48,7 +48,7 @@ namespace Answers.Data.SGMLParser
 			public const int NEW_LINE_SET_INDENT14 = 53;	// ( ... ) opened by INDENT_IG
 			public const int INDENT_SECOND_LEVEL = 54;
 			public const int AWT_SPECIAL_FEATURE_USAGE_NOTES = 54;
-			public const int NEW_LINE_IF_NEEEDED_SET_INDENT2 = 55;	// [ ... ] closed by 51
+			public const int NEW_LINE_IF_NEEDED_SET_INDENT2 = 55;	// [ ... ] closed by 51
 			public const int NEW_LINE_SET_INDENT1 = 57;
 			public const int NEW_LINE_SET_INDENTx_SAVE = 58;	// [ORIGIN ... ] closed by 51
 			public const int NEW_LINE_SET_INDENT02_RESTORE = 59;

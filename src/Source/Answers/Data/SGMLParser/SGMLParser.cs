@@ -241,7 +241,7 @@ namespace Answers.Data.SGMLParser
             else if (sElementName.Equals("quote") || sElementName.Equals("hwtrans")
                 || sElementName.Equals("trans"))
             {
-                cmdList.Add(52);
+                cmdList.Add(OXFORD_DEFINITION.COMMANDS.INDENT_QUOTE);
             }
             else if (sElementName.Equals("iG"))
             {
@@ -249,7 +249,7 @@ namespace Answers.Data.SGMLParser
             }
             else if (sElementName.Equals("hm"))
             {
-                cmdList.Add(OXFORD_DEFINITION.COMMANDS.NEW_LINE_IF_NEEEDED);
+                cmdList.Add(OXFORD_DEFINITION.COMMANDS.NEW_LINE_IF_NEEDED);
             }
             else if (sElementName.Equals("l") || sElementName.Equals("subjLabel"))
             {
@@ -346,7 +346,7 @@ namespace Answers.Data.SGMLParser
             else if (sElementName.Equals("gG"))
             {
                 if (addCommands)
-                    cmdList.Add(OXFORD_DEFINITION.COMMANDS.NEW_LINE_IF_NEEEDED_SET_INDENT2);
+                    cmdList.Add(OXFORD_DEFINITION.COMMANDS.NEW_LINE_IF_NEEDED_SET_INDENT2);
             }
             else if (sElementName.Equals("dn"))
             {
@@ -490,7 +490,7 @@ namespace Answers.Data.SGMLParser
             }
             else if (sElementName.Equals("sc"))
             {
-                (displayHint).smallCaps = true;
+                displayHint.smallCaps = true;
             }
             else if (sElementName.Equals("sense"))
             {
