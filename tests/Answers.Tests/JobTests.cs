@@ -73,16 +73,16 @@ namespace Answers.Tests
 			throw new MissingFieldException(name);
 		}
 
-		private void Key(Keys key)
+		private void PressKey(Keys key)
 		{
 			typeof(MainForm).GetMethod("ProcessCmdKey", Any).Invoke(form, new object[] { new Message(), key });
 			Application.DoEvents();
 		}
 
-		private void Keys(params Keys[] keys)
+		private void PressKeys(params Keys[] keys)
 		{
 			foreach (Keys key in keys)
-				Key(key);
+				PressKey(key);
 		}
 
 		private void Menu(string text)
@@ -109,10 +109,10 @@ namespace Answers.Tests
 		private DirectoriesControl Directories(int type)
 		{
 			if (form.ViewType == MainForm.ViewTypes.FrontPage)
-				Key(System.Windows.Forms.Keys.Enter);
+				PressKey(Keys.Enter);
 			for (int i = 0; i < type; i++)
-				Key(System.Windows.Forms.Keys.Down);
-			Key(System.Windows.Forms.Keys.Enter);
+				PressKey(Keys.Down);
+			PressKey(Keys.Enter);
 			Assert.Equal(MainForm.ViewTypes.Directories, form.ViewType);
 			return Get<DirectoriesControl>(form, "directoriesControl");
 		}
@@ -153,11 +153,11 @@ namespace Answers.Tests
 			Start(false);
 			list = Get<RenderedListControl>(form, "rlFrontPage");
 			Assert.Equal(0, list.SupportRenderedListHandler.GetSelectedIndex());
-			Keys(System.Windows.Forms.Keys.Down, System.Windows.Forms.Keys.Enter);
+			PressKeys(Keys.Down, Keys.Enter);
 			Assert.Equal(MainForm.ViewTypes.DictionaryFrontPage, form.ViewType);
 			Menu(SharedStrings.Back);
-			Key(System.Windows.Forms.Keys.Up);
-			Key(System.Windows.Forms.Keys.Enter);
+			PressKey(Keys.Up);
+			PressKey(Keys.Enter);
 			Assert.Equal(MainForm.ViewTypes.DirectoriesFrontPage, form.ViewType);
 		}
 
@@ -233,7 +233,7 @@ namespace Answers.Tests
 			SimpleSelector tabs = Get<SimpleSelector>(Get<SearchResultsControl>(form, "searchResultsControl"), "simpleSelector1");
 			Assert.True(tabs.Visible);
 
-			Keys(System.Windows.Forms.Keys.Up, System.Windows.Forms.Keys.Right);
+			PressKeys(Keys.Up, Keys.Right);
 			Assert.Equal(1, tabs.GetSelectedIndex());
 			Assert.Equal(MainForm.ViewTypes.DirectoriesDetailExpired, form.ViewType);
 			Assert.Equal(0, Results.GetNumItems());
@@ -261,14 +261,14 @@ namespace Answers.Tests
 			DirectoriesControl dc = Directories(1);
 			Set(dc, "rfFindBusinessName", "Hotel");
 			Menu(SharedStrings.Search);
-			Key(System.Windows.Forms.Keys.Enter);
+			PressKey(Keys.Enter);
 			RenderedListControl popup = Get<RenderedListControl>(Get<SearchResultsControl>(form, "searchResultsControl"), "rlMenu");
 			Assert.True(popup.Visible);
 			Assert.Equal(5, popup.SupportRenderedListHandler.GetNumItems());
-			Keys(System.Windows.Forms.Keys.Left, System.Windows.Forms.Keys.Enter);
+			PressKeys(Keys.Left, Keys.Enter);
 			Assert.True(popup.Visible);
 			Assert.DoesNotContain("phone:", output.ToString());
-			Key(System.Windows.Forms.Keys.Enter);
+			PressKey(Keys.Enter);
 			Assert.False(popup.Visible);
 			Menu(SharedStrings.Map);
 			Menu(SharedStrings.DirectionsTo);
@@ -295,7 +295,7 @@ namespace Answers.Tests
 			DirectoriesControl dc = Directories(4);
 			Set(dc, "rfReversePhoneTelephone", "2085550128");
 			Menu(SharedStrings.Search);
-			Key(System.Windows.Forms.Keys.Enter);
+			PressKey(Keys.Enter);
 			Assert.Equal("800 W Main St Boise, ID 83702", search.SearchResult);
 			Assert.False(search.Visible);
 		}
@@ -307,7 +307,7 @@ namespace Answers.Tests
 		private DictionaryDetailControl LookUp(string word)
 		{
 			if (form.ViewType == MainForm.ViewTypes.FrontPage)
-				Keys(System.Windows.Forms.Keys.Down, System.Windows.Forms.Keys.Enter);
+				PressKeys(Keys.Down, Keys.Enter);
 			else
 				Menu("New " + SharedStrings.Search);
 			DictionaryFrontPageControl fp = Get<DictionaryFrontPageControl>(form, "dictionaryFrontPage");
@@ -345,20 +345,20 @@ namespace Answers.Tests
 			Assert.EndsWith(";valley;<< Next 20 >>;", IndexWords(dd));
 			Assert.Equal("balloon", dd.handler.GetSelectedItem().ToString());
 
-			Key(System.Windows.Forms.Keys.Down);
-			Key(System.Windows.Forms.Keys.Enter);
+			PressKey(Keys.Down);
+			PressKey(Keys.Enter);
 			Assert.Equal("Results for: bridge", Get<Label>(dd, "labelTitle").Text);
 			Assert.Equal(DictionaryDetailControl.ViewTypes.Dictionary, dd.ViewType);
 
 			Menu(Strings.Index);
 			dd.handler.SetSelectedIndex(dd.ndxNext);
-			Key(System.Windows.Forms.Keys.Enter);
+			PressKey(Keys.Enter);
 			Assert.Equal(DictionaryDetailControl.ViewTypes.Index, dd.ViewType);
 			Assert.Equal("wander", dd.handler.GetSelectedItem().ToString());
 			Assert.EndsWith(";yarn;zephyr;<< Next 20 >>;", IndexWords(dd));
 
 			dd.handler.SetSelectedIndex(dd.ndxPrevious);
-			Key(System.Windows.Forms.Keys.Enter);
+			PressKey(Keys.Enter);
 			Assert.Equal("bridge", dd.handler.GetSelectedItem().ToString());
 		}
 
@@ -382,7 +382,7 @@ namespace Answers.Tests
 			LookUp("candle");
 			LookUp("meadow");
 			Start(false);
-			Keys(System.Windows.Forms.Keys.Down, System.Windows.Forms.Keys.Enter);
+			PressKeys(Keys.Down, Keys.Enter);
 			DictionaryFrontPageControl fp = Get<DictionaryFrontPageControl>(form, "dictionaryFrontPage");
 			Menu("History");
 			RenderedListControl list = Get<RenderedListControl>(fp, "rlHistory");
@@ -392,7 +392,7 @@ namespace Answers.Tests
 
 			StringWriter requests = new StringWriter();
 			TestServer.Server.Log = requests;
-			Keys(System.Windows.Forms.Keys.Down, System.Windows.Forms.Keys.Enter);
+			PressKeys(Keys.Down, Keys.Enter);
 			Assert.Equal("candle", fp.SearchWord);
 			Menu(SharedStrings.Search);
 			DictionaryDetailControl dd = Get<DictionaryDetailControl>(form, "dictionaryDetail");
@@ -403,7 +403,7 @@ namespace Answers.Tests
 
 			// with the arrow chosen, a click on the word field edits the word
 			Menu("New " + SharedStrings.Search);
-			Key(System.Windows.Forms.Keys.Right);
+			PressKey(Keys.Right);
 			System.Drawing.Rectangle field = Get<System.Drawing.Rectangle>(fp, "rcField");
 			typeof(Control).GetMethod("OnMouseUp", Any).Invoke(fp, new object[] { new MouseEventArgs(MouseButtons.Left, 1, field.X + 5, field.Y + 5, 0) });
 			Assert.True(Get<TextBox>(fp, "textBoxWord").Visible);
@@ -424,14 +424,14 @@ namespace Answers.Tests
 			Assert.Equal(MainForm.ViewTypes.PronunciationGuide, form.ViewType);
 
 			PronunciationGuideControl guide = Get<PronunciationGuideControl>(form, "pronunciationGuide");
-			Key(System.Windows.Forms.Keys.Right);
+			PressKey(Keys.Right);
 			Assert.Equal(2, Get<int>(guide, "PageNumber"));
 			Menu("First Page");
 			Assert.Equal(1, Get<int>(guide, "PageNumber"));
-			Key(System.Windows.Forms.Keys.Left);
+			PressKey(Keys.Left);
 			Assert.Equal(1, Get<int>(guide, "PageNumber"));
 			for (int i = 0; i < 50; i++)
-				Key(System.Windows.Forms.Keys.Right);
+				PressKey(Keys.Right);
 			Assert.Equal(45, Get<int>(guide, "PageNumber"));
 			guide.Refresh();
 

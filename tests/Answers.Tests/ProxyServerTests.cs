@@ -56,7 +56,7 @@ namespace Answers.Tests
 			return ps.Results.ConvertAll(r => r.Name);
 		}
 
-		private static double Miles(Four11Result r)
+		private static double Distance(Four11Result r)
 		{
 			return double.Parse(r.Distance, System.Globalization.CultureInfo.InvariantCulture);
 		}
@@ -65,7 +65,7 @@ namespace Answers.Tests
 		public void YellowPagesGiveRecommendedThenAdditionalInKilometres()
 		{
 			Four11ProxyServer ps = Search(true, T.YellowPages, p => { p.FirstName = "dentist"; p.Address = "3310 SE Belmont St"; p.City = "Portland"; p.State = "OR"; });
-			double miles = Miles(ps.Results[0]);
+			double miles = Distance(ps.Results[0]);
 			Assert.InRange(miles, 2.3, 2.7);
 			try
 			{
@@ -82,7 +82,7 @@ namespace Answers.Tests
 			Assert.False(ps.Results[1].Recommended);
 			Assert.True(ps.RecommendedResultsExist);
 			Assert.Equal("ME", ps.Results[0].Units);
-			Assert.InRange(Miles(ps.Results[0]) / miles, 1.55, 1.67);
+			Assert.InRange(Distance(ps.Results[0]) / miles, 1.55, 1.67);
 			Assert.NotEqual(ps.MapAllRecommended.ID, ps.MapAllAdditional.ID);
 			Assert.NotNull(ps.MapAllRecommended.MapImage);
 			Assert.NotNull(ps.MapAllAdditional.MapImage);
