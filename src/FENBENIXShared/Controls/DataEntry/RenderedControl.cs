@@ -79,9 +79,9 @@ namespace FENBENIXShared.Controls.DataEntry
 			InvalidateLayout();
 		}
 
-		public void AddStatic(RenderedStatic field)
+		public void AddStatic(RenderedStatic rs)
 		{
-			_Items.Add(field);
+			_Items.Add(rs);
 			InvalidateLayout();
 		}
 

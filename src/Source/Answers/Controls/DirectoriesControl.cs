@@ -277,9 +277,9 @@ namespace Answers.Controls
 				ps.Address = rfFindPersonAddress.StrFieldValue.Trim();
 				ps.City = rfFindPersonCity.StrFieldValue.Trim();
 				ps.Zip = rfFindPersonZip.StrFieldValue.Trim();
-                StateIdentifier _stateId = Utility.FindState(rfFindPersonState.StrFieldValue, out rfFindPersonState.IntFieldValue);
-				if (_stateId != null)
-					ps.State = _stateId.Abbreviation;
+                StateIdentifier stateId = Utility.FindState(rfFindPersonState.StrFieldValue, out rfFindPersonState.IntFieldValue);
+				if (stateId != null)
+					ps.State = stateId.Abbreviation;
 
 				if (ps.LastName.Length == 0)
 				{
@@ -299,9 +299,9 @@ namespace Answers.Controls
 				ps.Address = rfFindBusinessAddress.StrFieldValue.Trim();
 				ps.City = rfFindBusinessCity.StrFieldValue.Trim();
 				ps.Zip = rfFindBusinessZip.StrFieldValue.Trim();
-                StateIdentifier _stateId = Utility.FindState(rfFindBusinessState.StrFieldValue, out rfFindBusinessState.IntFieldValue);
-				if (_stateId != null)
-					ps.State = _stateId.Abbreviation;
+                StateIdentifier stateId = Utility.FindState(rfFindBusinessState.StrFieldValue, out rfFindBusinessState.IntFieldValue);
+				if (stateId != null)
+					ps.State = stateId.Abbreviation;
 				
 				if (ps.FirstName.Length == 0)
 				{
@@ -317,9 +317,9 @@ namespace Answers.Controls
 				ps.Address = rfFindNeighborAddress.StrFieldValue.Trim();
 				ps.City = rfFindNeighborCity.StrFieldValue.Trim();
 				ps.Zip = rfFindNeighborZip.StrFieldValue.Trim();
-                StateIdentifier _stateId = Utility.FindState(rfFindNeighborState.StrFieldValue, out rfFindNeighborState.IntFieldValue);
-				if (_stateId != null)
-					ps.State = _stateId.Abbreviation;
+                StateIdentifier stateId = Utility.FindState(rfFindNeighborState.StrFieldValue, out rfFindNeighborState.IntFieldValue);
+				if (stateId != null)
+					ps.State = stateId.Abbreviation;
 
 				if (ps.Address.Length == 0)
 				{
@@ -340,9 +340,9 @@ namespace Answers.Controls
 				ps.Address = rfReverseAddressAddress.StrFieldValue.Trim();
 				ps.City = rfReverseAddressCity.StrFieldValue.Trim();
 				ps.Zip = rfReverseAddressZip.StrFieldValue.Trim();
-                StateIdentifier _stateId = Utility.FindState(rfReverseAddressState.StrFieldValue, out rfReverseAddressState.IntFieldValue);
-				if (_stateId != null)
-					ps.State = _stateId.Abbreviation;
+                StateIdentifier stateId = Utility.FindState(rfReverseAddressState.StrFieldValue, out rfReverseAddressState.IntFieldValue);
+				if (stateId != null)
+					ps.State = stateId.Abbreviation;
 
 				if (ps.Address.Length == 0)
 				{
@@ -383,9 +383,9 @@ namespace Answers.Controls
 				ps.Address = rfYellowPagesAddress.StrFieldValue.Trim();
 				ps.City = rfYellowPagesCity.StrFieldValue.Trim();
 				ps.Zip = rfYellowPagesZip.StrFieldValue.Trim();
-                StateIdentifier _stateId = Utility.FindState(rfYellowPagesState.StrFieldValue, out rfYellowPagesState.IntFieldValue);
-				if (_stateId != null)
-					ps.State = _stateId.Abbreviation;
+                StateIdentifier stateId = Utility.FindState(rfYellowPagesState.StrFieldValue, out rfYellowPagesState.IntFieldValue);
+				if (stateId != null)
+					ps.State = stateId.Abbreviation;
 	
 				if (ps.FirstName.Length == 0)
 				{
@@ -761,8 +761,7 @@ namespace Answers.Controls
 		{
 			if (e.Item != null)
 			{
-				string s = e.Item as string;
-				NearHistoryItem nhi = AnythingCache.Instance.Retrieve(s, "NearHistoryItem") as NearHistoryItem;
+				NearHistoryItem nhi = AnythingCache.Instance.Retrieve(e.Item as string, "NearHistoryItem") as NearHistoryItem;
 
 				if (nhi != null)
 				{
