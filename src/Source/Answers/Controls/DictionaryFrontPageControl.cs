@@ -209,24 +209,24 @@ namespace Answers.Controls
             int nPos = Utility.WrapString(g, Strings.EnterNewWord, new Rectangle(nLeft, 5, nWidth, nHeight), Constants.FontBold);
 
             nLeft = 5;
-            int imgHeight = (img != null ? img.Height : 10);
-            if(nPos > imgHeight)
-                imgHeight = nPos;
+            int nTop = (img != null ? img.Height : 10);
+            if(nPos > nTop)
+                nTop = nPos;
 
             g.DrawString(Strings.Word, Constants.FontBold, Constants.BlackBrush, 
-                new Rectangle(nLeft, imgHeight, this.ClientRectangle.Width, this.ClientRectangle.Height));
+                new Rectangle(nLeft, nTop, this.ClientRectangle.Width, this.ClientRectangle.Height));
 
             int nWidthArrow = 0;
             if(imgArrow != null)
             {
                 nWidthArrow = imgArrow.Width;
                 nLeft = ClientRectangle.Right - nWidthArrow - 5;
-                g.DrawImage(imgArrow, nLeft, imgHeight);
-                rcHistory = new Rectangle(nLeft, imgHeight, nWidthArrow, imgArrow.Height);
+                g.DrawImage(imgArrow, nLeft, nTop);
+                rcHistory = new Rectangle(nLeft, nTop, nWidthArrow, imgArrow.Height);
 
                 if(Index == 1 && !EditMode)
                 {
-                    Rectangle rc = new Rectangle(nLeft, imgHeight, nWidthArrow, imgArrow.Height);
+                    Rectangle rc = new Rectangle(nLeft, nTop, nWidthArrow, imgArrow.Height);
                     g.DrawRectangle(pen, rc);
                     if(ControlHasFocus)
                     {
@@ -238,7 +238,7 @@ namespace Answers.Controls
 
             SizeF size = g.MeasureString(Strings.Word, Constants.FontBold);
             nLeft = (int)(10 + size.Width);
-            rcField = new Rectangle(nLeft, imgHeight, 
+            rcField = new Rectangle(nLeft, nTop, 
                 ClientRectangle.Right - nWidthArrow - 10 - nLeft, (int)size.Height-1);
 
             //shading for search word field
@@ -255,8 +255,8 @@ namespace Answers.Controls
                     Constants.BlackBrush, rcField);
             }
 
-            imgHeight += (int)size.Height;
-            g.DrawLine(Constants.BlackPen, nLeft, imgHeight, this.ClientRectangle.Right - nWidthArrow - 10, imgHeight);
+            nTop += (int)size.Height;
+            g.DrawLine(Constants.BlackPen, nLeft, nTop, this.ClientRectangle.Right - nWidthArrow - 10, nTop);
 
             //end
             pen.Dispose();
