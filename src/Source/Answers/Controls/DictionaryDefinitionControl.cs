@@ -8,6 +8,7 @@ namespace Answers.Controls
 	using FENBENIXShared.Interfaces;
 	using FENBENIXShared.Miscellaneous;
 	using Answers.Data;
+	using Answers.Data.SGMLParser;
 
 	public class DictionaryDefinitionControl : UserControl, ISupportTabbing
 	{
@@ -69,8 +70,7 @@ namespace Answers.Controls
 			}
 			else
 			{
-				Rectangle clip = this.ClientRectangle;
-				if (clip.Width == this.hiddenPanelWidth)
+				if (this.ClientRectangle.Width == this.hiddenPanelWidth)
 				{
 					RenderControl(g, false);
 				}
@@ -104,7 +104,7 @@ namespace Answers.Controls
 			int qNumber = 1;
 			int count = 0;
 			int indentLevel = -1;
-			int curStyle = 1;
+			int curStyle = OXFORD_DEFINITION.DISPLAY_STYLE_TAG.ROMAN;
 			bool capFlag = false;
 			bool newLineFlag = false;
 			bool phoneticFlag = false;
@@ -119,22 +119,22 @@ namespace Answers.Controls
 				int cmd = Parser.cmdList[i];
 				switch(cmd)
 				{
-					case -1:
+					case OXFORD_DEFINITION.DISPLAY_STYLE_TAG.HIDDEN:
 						hidden = true;
 						break;
-					case 7:
+					case OXFORD_DEFINITION.DISPLAY_STYLE_TAG.NORMAL:
 						hidden = false;
 						break;
 					case 0:
 						curStyle = cmd;
 						break;
-					case 1:
+					case OXFORD_DEFINITION.DISPLAY_STYLE_TAG.ROMAN:
 						curStyle = cmd;
 						break;
-					case 2:
+					case OXFORD_DEFINITION.DISPLAY_STYLE_TAG.ITALIC:
 						curStyle = cmd;
 						break;
-					case 3:
+					case OXFORD_DEFINITION.DISPLAY_STYLE_TAG.BOLD:
 						curStyle = cmd;
 						break;
 					case 4:
@@ -143,32 +143,32 @@ namespace Answers.Controls
 					case 5:
 						curStyle = cmd;
 						break;
-					case 6:
+					case OXFORD_DEFINITION.DISPLAY_STYLE_TAG.BOLD_UNDERLINE:
 						curStyle = cmd;
 						break;
-					case 32:
+					case OXFORD_DEFINITION.DISPLAY_STYLE_TAG.ITALIC_COPY:
 
 						phoneticFlag = true;
-						curStyle = 1;
+						curStyle = OXFORD_DEFINITION.DISPLAY_STYLE_TAG.ROMAN;
 						break;
 					case 33:
 
 						phoneticFlag = false;
 						break;
-					case 36:
+					case OXFORD_DEFINITION.COMMANDS.ENUMERATE_OL_LOWERCASE:
 						qNumber = 1;
 						break;
-					case 34:
+					case OXFORD_DEFINITION.COMMANDS.INDENT_FIRST_LEVEL:
 						indentLevel++;
 						break;	
 					case 35:
 						indentLevel--;
 						break;	
-					case 10: 
+					case OXFORD_DEFINITION.COMMANDS.STRING_TRUNK: 
 					{
-						Data.SGMLParser.SubString xt = Parser.stringList[count];
+						Data.SGMLParser.SubString strTrunk = Parser.stringList[count];
 						count++;
-						message = this.Parser.SGMLText.Substring(xt.ndxStart, xt.Width);
+						message = this.Parser.SGMLText.Substring(strTrunk.ndxStart, strTrunk.Width);
 
 						if (!this.Thesaurus)
 						{
@@ -193,16 +193,16 @@ namespace Answers.Controls
 								case 0:
 									this.Engine.DrawTallBold(message);
 									break;
-								case 2:
+								case OXFORD_DEFINITION.DISPLAY_STYLE_TAG.ITALIC:
 									this.Engine.DrawItalic(message);
 									break;
-								case 3:
+								case OXFORD_DEFINITION.DISPLAY_STYLE_TAG.BOLD:
 									this.Engine.DrawBold(message);
 									break;
 								case 5:
 									this.Engine.DrawNormal(message);
 									break;
-								case 6:
+								case OXFORD_DEFINITION.DISPLAY_STYLE_TAG.BOLD_UNDERLINE:
 									this.Engine.DrawBoldUnderline(message);
 									break;
 								case 8:
@@ -222,28 +222,28 @@ namespace Answers.Controls
 						}
 					}
 						break;
-					case 12:
+					case OXFORD_DEFINITION.COMMANDS.NEW_LINE_AFTER:
 						newLineFlag = true;
 						this.Engine.CurX = 2;
 						break;
-					case 11:
+					case OXFORD_DEFINITION.COMMANDS.NEW_LINE_IF_NEEDED:
 						this.Engine.ForceNewLine(true);
 						break;
-					case 37:
+					case OXFORD_DEFINITION.COMMANDS.NEW_LINE:
 						this.Engine.ForceNewLine(false);
 						break;
-					case 13:
+					case OXFORD_DEFINITION.COMMANDS.NEW_LINE_BEFORE:
 						this.Engine.ForceNewLine(true);
 						this.Engine.DrawLine(Color.Blue);
 						this.Engine.ForceHalfLine(false);
 						break;
-					case 14:
+					case OXFORD_DEFINITION.COMMANDS.ENUMERATE_OL_DIGIT:
 						message = qNumber.ToString();
 						qNumber++;
 						this.Engine.DrawBold(message);
 						this.Engine.CurX += 5;
 						break;
-					case 15: 
+					case OXFORD_DEFINITION.COMMANDS.SET_BOLD_0: 
 					{
 						Color temp = this.Engine.TextColor;
 						this.Engine.TextColor = Color.Black;
@@ -251,36 +251,36 @@ namespace Answers.Controls
 						this.Engine.SetTextColor(temp);
 					}
 						break;
-					case 16:
+					case OXFORD_DEFINITION.COMMANDS.ENUMERATE_UL_ASCENDING_TYPE2:
 						message = '•'.ToString();
 						this.Engine.DrawNormal(message);
 						break;
-					case 17:
+					case OXFORD_DEFINITION.COMMANDS.ENUMERATE_UL_ASCENDING_TYPE3:
 						message = '▪'.ToString();
 						this.Engine.DrawNormal(message);
 						break;
-					case 18:
+					case OXFORD_DEFINITION.COMMANDS.AWT_LIST_HEADWORD:
 						this.Engine.DrawNormal("* ");
 						break;
-					case 19:
+					case OXFORD_DEFINITION.COMMANDS.BLACK:
 						this.Engine.SetTextColor(Color.Black);
 						break;
-					case 20:
+					case OXFORD_DEFINITION.COMMANDS.NAVY:
 						this.Engine.SetTextColor(Color.Blue);
 						break;
-					case 21:
+					case OXFORD_DEFINITION.COMMANDS.GREEN:
 						this.Engine.SetTextColor(Color.DarkGreen);
 						break;
-					case 22:
+					case OXFORD_DEFINITION.COMMANDS.MAROON:
 						this.Engine.SetTextColor(Color.Red);
 						break;
-					case 30:
+					case OXFORD_DEFINITION.COMMANDS.SMALLCAPITALS_ON:
 						capFlag = true;
 						break;
-					case 38:
+					case OXFORD_DEFINITION.COMMANDS.SMALLCAPITALS_OFF:
 						capFlag = false;
 						break;
-					case 31:
+					case OXFORD_DEFINITION.COMMANDS.NEW_LINE_SET_INDENT113:
 						this.Engine.CurX = 0;
 						break;
 				}
@@ -291,44 +291,44 @@ namespace Answers.Controls
 					string text = string.Empty;
 					switch(cmd)
 					{
-						case 50:
+						case OXFORD_DEFINITION.COMMANDS.FORCE_WHITESPACE:
 							text = " ";
 							break;
-						case 52:
+						case OXFORD_DEFINITION.COMMANDS.INDENT_QUOTE:
 							text = "'";
 							break;
-						case 53:
+						case OXFORD_DEFINITION.COMMANDS.NEW_LINE_SET_INDENT14:
 							text = ")";
 							break;
 						case 51:
 							text = "]";
 							break;
-						case 60:
+						case OXFORD_DEFINITION.COMMANDS.INDENT_IG:
 							text = "(";
 							break;
-						case 55:
+						case OXFORD_DEFINITION.COMMANDS.NEW_LINE_IF_NEEDED_SET_INDENT2:
 							text = "[";
 							break;
 						case 56:
 							text = "/";
 							break;
 
-						case 59:
+						case OXFORD_DEFINITION.COMMANDS.NEW_LINE_SET_INDENT02_RESTORE:
 							text = Strings.DashOrigin;
 							break;
-						case 57:
+						case OXFORD_DEFINITION.COMMANDS.NEW_LINE_SET_INDENT1:
 							text = Strings.DashDerivatives;
 							break;
-						case 70:
+						case OXFORD_DEFINITION.COMMANDS.INDENT_PARA_RUNIN:
 							text = Strings.PhrasalVerbs;
 							break;
-						case 71:
+						case OXFORD_DEFINITION.COMMANDS.INDENT_PARA_SENSE:
 							text = Strings.Phrases;
 							break;
-						case 58:
+						case OXFORD_DEFINITION.COMMANDS.NEW_LINE_SET_INDENTx_SAVE:
 							text = Strings.SquareOrigin;
 							break;
-						case 54:
+						case OXFORD_DEFINITION.COMMANDS.INDENT_SECOND_LEVEL:
 							text = Strings.Usage;
 							break;
 
@@ -343,13 +343,13 @@ namespace Answers.Controls
 							case 0:
 								this.Engine.DrawTallBold(text);
 								break;
-							case 2:
+							case OXFORD_DEFINITION.DISPLAY_STYLE_TAG.ITALIC:
 								this.Engine.DrawItalic(text);
 								break;
-							case 3:
+							case OXFORD_DEFINITION.DISPLAY_STYLE_TAG.BOLD:
 								this.Engine.DrawBold(text);
 								break;
-							case 6:
+							case OXFORD_DEFINITION.DISPLAY_STYLE_TAG.BOLD_UNDERLINE:
 								this.Engine.DrawBoldUnderline(text);
 								break;
 							default:
