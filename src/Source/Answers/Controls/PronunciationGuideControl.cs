@@ -90,7 +90,7 @@ namespace Answers.Controls
 
 			// Setup engine.  NOTE: We set it up each time because font sizes may
 			//		change, especially on devices.
-			engine.LineSize = (int)Constants.FontBoldHeight;
+			engine.LineSize = Constants.FontBoldHeight;
 			engine.Initialize(g);		// must do this before use (also if screen resized)
 			engine.XMargin = 2;
 			engine.SetNewPage(this.ClientRectangle, true, 2, 2);

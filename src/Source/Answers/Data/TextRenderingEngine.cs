@@ -12,10 +12,10 @@ namespace Answers.Data
 	public class TextRenderingEngine
 	{
 		#region Unicode to decimal chart
-		public const int A_CARON 					= (int)0xFEEF;
-		public const int AE_MACRON 					= (int)0xFEF4;
-		public const int A_MACRON_TILDE 			= (int)0xFEE6;
-		public const int C_BREVE 					= (int)0xFEEB;
+		public const int A_CARON 					= 0xFEEF;
+		public const int AE_MACRON 					= 0xFEF4;
+		public const int A_MACRON_TILDE 			= 0xFEE6;
+		public const int C_BREVE 					= 0xFEEB;
 		public const int E_TILDE 					= 0x1EBD;
 		public const int G_CARON 					= 0x01E7;
 		public const int O_MACRON 					= 0x00D5;
@@ -43,11 +43,11 @@ namespace Answers.Data
 		public const int T_DOTUNDER					= 0x1E6D;
 		public const int U_CARON 					= 0xFEEE;
 		public const int DOUBLEO_MACRON 			= 0xFEF7;
-		public const int SECONDARY_STRESS 			= (int)0xFEF8;
-		public const int DOUBLEO_BREVE 				= (int)0xFEF9;
-		public const int A_MACRON_ACCENT 			= (int)0xFEFA;
-		public const int A_UPSIDEDOWN				= (int)0xFEFB;
-		public const int C_UPSIDEDOWN				= (int)0xFEFC;
+		public const int SECONDARY_STRESS 			= 0xFEF8;
+		public const int DOUBLEO_BREVE 				= 0xFEF9;
+		public const int A_MACRON_ACCENT 			= 0xFEFA;
+		public const int A_UPSIDEDOWN				= 0xFEFB;
+		public const int C_UPSIDEDOWN				= 0xFEFC;
 		public const int Z_DOTOVER 					= 0x017C;
 		public const int Z_DOTUNDER 				= 0x1E93;
 		public const int U_CAPS_DOTUNDER 			= 0x1EE4;
@@ -74,144 +74,144 @@ namespace Answers.Data
 		public const int SQUARE_BULLET				= 0x008e;
 		public const int SQUARE_BULLET2				= 0x017d;
 		public const int OE							= 0x009c;
-		public const int UPSIDEDOWN_TRIANGLE		= (int)0xFEE5;
+		public const int UPSIDEDOWN_TRIANGLE		= 0xFEE5;
 		public const int SCHWA_ALTERNATE			= 399;
 		public const int SCHWA						= 0x0259;
 
 
-		public const int GREEK_alpha				= (int)945;
-		public const int GREEK_zeta					= (int)950;
-		public const int GREEK_gamma				= (int)947;
+		public const int GREEK_alpha				= 945;
+		public const int GREEK_zeta					= 950;
+		public const int GREEK_gamma				= 947;
 
-		public const int EUROSIGN					= (int)0x20ac;
-		public const int GREEK_THETA				=(int)952;
-		public const int SINGLELOWQUOTATIONMARK		=(int)0x201a;
-		public const int fHOOK						=(int)0x0192;
-		public const int LATIN_esh					=(int)0x0283;
-		public const int INTEGRAL					=(int)0x222b;
-		public const int HORIZONTALELLIPSIS			=(int)0x2026;
-		public const int DAGGER						=(int)0x2020;
-		public const int DOUBLEDAGGER				=(int)0x2021;
-		public const int LATIN_eng					=(int)0x014b;
-		public const int nLEFTHOOK					=(int)0x0272;
-		public const int SCARON						=(int)0x0160;
-		public const int SINGLELEFTPOINTINGANGLEQUOTATIONMARK =(int)0x2039;
-		public const int LIGATUREOE					=(int)0x0152;
-		public const int LATIN_gamma				=(int)0x0263;
-		public const int nDOTBELOW					=(int)0x1e47;
-		public const int LATIN_OPENo				=(int)0xfefc;
-		public const int LATIN_TURNEDa				=(int)0xfefb;
-		public const int REVERSEDPRIME				=(int)0x2035;
-		public const int PRIME						=(int)0x2032;
-		public const int REVERSEDDOUBLEPRIME		=(int)0x2036;
-		public const int DOUBLEPRIME				=(int)0x2033;
-		public const int SQUAREBULLET				=(int)0x1111;
-		public const int ENDASH						=(int)0x2013;
-		public const int EMDASH						=(int)0x2014;
-		public const int SMALLTILDE					=(int)0x2dc;
-		public const int TRADEMARKSIGN				=(int)0x2122;
-		public const int sCARON						=(int)0x0161;
-		public const int SINGLERIGHTPOINTINGANGLEQUOTATIONMARK =(int)0x203a;
-		public const int LIGATUREoe					=(int)0x0153;
-		public const int GREEK_LAMBDA				=(int)923;
-		public const int LATIN_schwa				=(int)0x00ea;
-		public const int YDIAERISIS					=(int)0x0178;
-		public const int NOBREAKSPACE				=(int)0x00a0;
-		public const int INVERTEDEXCLAMATIONMARK	=(int)0x00a1;
-		public const int CENTSIGN					=(int)0x00a2;
-		public const int POUNDSIGN					=(int)0x00a3;
-		public const int CURRENCYSIGN				=(int)0x00a4;
-		public const int YENSIGN					=(int)0x00a5;
-		public const int BROKENBAR					=(int)0x00a6;
-		public const int SECTIONSIGN				=(int)0x00a7;
-		public const int TRIANGULARBULLET			=(int)0x2023;
-		public const int COPYRIGHTSIGN				=(int)0x00a9;
-		public const int FEMININEORDINAL			=(int)0x00aa;
-		public const int LEFTPOINTINGDOUBLEANGLEQUOTATIONMARK=(int)0x00ab;
-		public const int GREEK_beta					=(int)946;
-		public const int SOFTHYPHEN					=(int)0x00ad;
-		public const int REGISTERED					=(int)0x00ae;
-		public const int MACRON						=(int)0x00af;
-		public const int DEGREE						=(int)0x00b0;
-		public const int PLUSMINUS					=(int)0x00b1;
-		public const int SUPERSCRIPTTWO				=(int)0x00b2;
-		public const int SUPERSCRIPTTHREE			=(int)0x00b3;
-		public const int ACUTE						=(int)0x00b4;
-		public const int MICROSIGN					=(int)0x00b5;
-		public const int PILCROWSIGN				=(int)0x00b6;
-		public const int MIDDLEDOT					=(int)0x00b7;
-		public const int CEDILLA					=(int)0x00b8;
-		public const int SUPERSCRIPTONE				=(int)0x00b9;
-		public const int MASCULINEORDINALINDICATOR	=(int)0x00ba;
-		public const int RIGHTPOINTINGDOUBLEANGLEQUOTATIONMARK	=(int)0x00bb;
-		public const int VULGARFRACTIONONEQUARTER	=(int)0x00bc;
-		public const int VULGARFRACTIONONEHALF		=(int)0x00bd;
-		public const int VULGARFRACTIONTHREEQUARTERS =(int)0x00be;
-		public const int INVERTEDQUESTIONMARK		=(int)0x00bf;
-		public const int AGRAVE						=(int)0x00c0;
-		public const int AACUTE						=(int)0x00c1;
-		public const int ACIRCUMFLEX				=(int)0x00c2;
-		public const int ATILDE						=(int)0x00c3;
-		public const int ADIAERESIS					=(int)0x00c4;
-		public const int ARING						=(int)0x00c5;
-		public const int LATIN_AE					=(int)0x00c6;
-		public const int CCEDILLA					=(int)0x00c7;
-		public const int EGRAVE						=(int)0x00c8;
-		public const int EACUTE						=(int)0x00c9;
-		public const int ECIRCUMFLEX				=(int)0x00ca;
-		public const int EDIAERESIS					=(int)0x00cb;
-		public const int IGRAVE						=(int)0x00cc;
-		public const int IACUTE						=(int)0x00cd;
-		public const int ICIRCUMFLEX				=(int)0x00ce;
-		public const int IDIAERESIS					=(int)0x00cf;
-		public const int LATIN_ETH					=(int)0x00d0;
-		public const int NTILDE						=(int)0x00d1;
-		public const int OGRAVE						=(int)0x00d2;
-		public const int OACUTE						=(int)0x00d3;
-		public const int OCIRCUMFLEX				=(int)0x00d4;
-		public const int OTILDE						=(int)0x00d5;
-		public const int ODIAERESIS					=(int)0x00d6;
-		public const int MULTIPLICATION				=(int)0x00d7;
-		public const int OSTROKE					=(int)0x00d8;
-		public const int UGRAVE						=(int)0x00d9;
-		public const int UACUTE						=(int)0x00da;
-		public const int UCIRCUMFLEX				=(int)0x00db;
-		public const int UDIAERESIS					=(int)0x00dc;
-		public const int YACUTE						=(int)0x00dd;
-		public const int LATIN_THORN				=(int)0x00de;
-		public const int LATIN_sharpS				=(int)0x00df;
-		public const int aGRAVE						=(int)0x00e0;
-		public const int aACUTE						=(int)0x00e1;
-		public const int aCIRCUMFLEX				=(int)0x00e2;
-		public const int aTILDE						=(int)0x00e3;
-		public const int aDIAERESIS					=(int)0x00e4;
-		public const int aRING						=(int)0x00e5;
-		public const int LATIN_ae					=(int)0x00e6;
-		public const int cCEDILLA					=(int)0x00e7;
-		public const int eGRAVE						=(int)0x00e8;
-		public const int eACUTE						=(int)0x00e9;
-		public const int eCIRCUMFLEX				=(int)0x00ea;
-		public const int eDIAERESIS					=(int)0x00eb;
-		public const int iGRAVE						=(int)0x00ec;
-		public const int iACUTE						=(int)0x00ed;
-		public const int iCIRCUMFLEX				=(int)0x00ee;
-		public const int iDIAERESIS					=(int)0x00ef;
-		public const int LATIN_eth					=(int)0x00f0;
-		public const int nTILDE						=(int)0x00f1;
-		public const int oGRAVE						=(int)0x00f2;
-		public const int oACUTE						=(int)0x00f3;
-		public const int oCIRCUMFLEX				=(int)0x00f4;
-		public const int oTILDE						=(int)0x00f5;
-		public const int oDIAERESIS					=(int)0x00f6;
-		public const int DIVISION					=(int)0x00f7;
-		public const int oSTROKE					=(int)0x00f8;
-		public const int uGRAVE						=(int)0x00f9;
-		public const int uACUTE						=(int)0x00fa;
-		public const int uCIRCUMFLEX				=(int)0x00fb;
-		public const int uDIAERESIS					=(int)0x00fc;
-		public const int yACUTE						=(int)0x00fd;
-		public const int LATIN_thorn				=(int)0x00fe;
-		public const int yDIAERISIS					=(int)0x00ff;
+		public const int EUROSIGN					= 0x20ac;
+		public const int GREEK_THETA				=952;
+		public const int SINGLELOWQUOTATIONMARK		=0x201a;
+		public const int fHOOK						=0x0192;
+		public const int LATIN_esh					=0x0283;
+		public const int INTEGRAL					=0x222b;
+		public const int HORIZONTALELLIPSIS			=0x2026;
+		public const int DAGGER						=0x2020;
+		public const int DOUBLEDAGGER				=0x2021;
+		public const int LATIN_eng					=0x014b;
+		public const int nLEFTHOOK					=0x0272;
+		public const int SCARON						=0x0160;
+		public const int SINGLELEFTPOINTINGANGLEQUOTATIONMARK =0x2039;
+		public const int LIGATUREOE					=0x0152;
+		public const int LATIN_gamma				=0x0263;
+		public const int nDOTBELOW					=0x1e47;
+		public const int LATIN_OPENo				=0xfefc;
+		public const int LATIN_TURNEDa				=0xfefb;
+		public const int REVERSEDPRIME				=0x2035;
+		public const int PRIME						=0x2032;
+		public const int REVERSEDDOUBLEPRIME		=0x2036;
+		public const int DOUBLEPRIME				=0x2033;
+		public const int SQUAREBULLET				=0x1111;
+		public const int ENDASH						=0x2013;
+		public const int EMDASH						=0x2014;
+		public const int SMALLTILDE					=0x2dc;
+		public const int TRADEMARKSIGN				=0x2122;
+		public const int sCARON						=0x0161;
+		public const int SINGLERIGHTPOINTINGANGLEQUOTATIONMARK =0x203a;
+		public const int LIGATUREoe					=0x0153;
+		public const int GREEK_LAMBDA				=923;
+		public const int LATIN_schwa				=0x00ea;
+		public const int YDIAERESIS					=0x0178;
+		public const int NOBREAKSPACE				=0x00a0;
+		public const int INVERTEDEXCLAMATIONMARK	=0x00a1;
+		public const int CENTSIGN					=0x00a2;
+		public const int POUNDSIGN					=0x00a3;
+		public const int CURRENCYSIGN				=0x00a4;
+		public const int YENSIGN					=0x00a5;
+		public const int BROKENBAR					=0x00a6;
+		public const int SECTIONSIGN				=0x00a7;
+		public const int TRIANGULARBULLET			=0x2023;
+		public const int COPYRIGHTSIGN				=0x00a9;
+		public const int FEMININEORDINAL			=0x00aa;
+		public const int LEFTPOINTINGDOUBLEANGLEQUOTATIONMARK=0x00ab;
+		public const int GREEK_beta					=946;
+		public const int SOFTHYPHEN					=0x00ad;
+		public const int REGISTERED					=0x00ae;
+		public const int MACRON						=0x00af;
+		public const int DEGREE						=0x00b0;
+		public const int PLUSMINUS					=0x00b1;
+		public const int SUPERSCRIPTTWO				=0x00b2;
+		public const int SUPERSCRIPTTHREE			=0x00b3;
+		public const int ACUTE						=0x00b4;
+		public const int MICROSIGN					=0x00b5;
+		public const int PILCROWSIGN				=0x00b6;
+		public const int MIDDLEDOT					=0x00b7;
+		public const int CEDILLA					=0x00b8;
+		public const int SUPERSCRIPTONE				=0x00b9;
+		public const int MASCULINEORDINALINDICATOR	=0x00ba;
+		public const int RIGHTPOINTINGDOUBLEANGLEQUOTATIONMARK	=0x00bb;
+		public const int VULGARFRACTIONONEQUARTER	=0x00bc;
+		public const int VULGARFRACTIONONEHALF		=0x00bd;
+		public const int VULGARFRACTIONTHREEQUARTERS =0x00be;
+		public const int INVERTEDQUESTIONMARK		=0x00bf;
+		public const int AGRAVE						=0x00c0;
+		public const int AACUTE						=0x00c1;
+		public const int ACIRCUMFLEX				=0x00c2;
+		public const int ATILDE						=0x00c3;
+		public const int ADIAERESIS					=0x00c4;
+		public const int ARING						=0x00c5;
+		public const int LATIN_AE					=0x00c6;
+		public const int CCEDILLA					=0x00c7;
+		public const int EGRAVE						=0x00c8;
+		public const int EACUTE						=0x00c9;
+		public const int ECIRCUMFLEX				=0x00ca;
+		public const int EDIAERESIS					=0x00cb;
+		public const int IGRAVE						=0x00cc;
+		public const int IACUTE						=0x00cd;
+		public const int ICIRCUMFLEX				=0x00ce;
+		public const int IDIAERESIS					=0x00cf;
+		public const int LATIN_ETH					=0x00d0;
+		public const int NTILDE						=0x00d1;
+		public const int OGRAVE						=0x00d2;
+		public const int OACUTE						=0x00d3;
+		public const int OCIRCUMFLEX				=0x00d4;
+		public const int OTILDE						=0x00d5;
+		public const int ODIAERESIS					=0x00d6;
+		public const int MULTIPLICATION				=0x00d7;
+		public const int OSTROKE					=0x00d8;
+		public const int UGRAVE						=0x00d9;
+		public const int UACUTE						=0x00da;
+		public const int UCIRCUMFLEX				=0x00db;
+		public const int UDIAERESIS					=0x00dc;
+		public const int YACUTE						=0x00dd;
+		public const int LATIN_THORN				=0x00de;
+		public const int LATIN_sharpS				=0x00df;
+		public const int aGRAVE						=0x00e0;
+		public const int aACUTE						=0x00e1;
+		public const int aCIRCUMFLEX				=0x00e2;
+		public const int aTILDE						=0x00e3;
+		public const int aDIAERESIS					=0x00e4;
+		public const int aRING						=0x00e5;
+		public const int LATIN_ae					=0x00e6;
+		public const int cCEDILLA					=0x00e7;
+		public const int eGRAVE						=0x00e8;
+		public const int eACUTE						=0x00e9;
+		public const int eCIRCUMFLEX				=0x00ea;
+		public const int eDIAERESIS					=0x00eb;
+		public const int iGRAVE						=0x00ec;
+		public const int iACUTE						=0x00ed;
+		public const int iCIRCUMFLEX				=0x00ee;
+		public const int iDIAERESIS					=0x00ef;
+		public const int LATIN_eth					=0x00f0;
+		public const int nTILDE						=0x00f1;
+		public const int oGRAVE						=0x00f2;
+		public const int oACUTE						=0x00f3;
+		public const int oCIRCUMFLEX				=0x00f4;
+		public const int oTILDE						=0x00f5;
+		public const int oDIAERESIS					=0x00f6;
+		public const int DIVISION					=0x00f7;
+		public const int oSTROKE					=0x00f8;
+		public const int uGRAVE						=0x00f9;
+		public const int uACUTE						=0x00fa;
+		public const int uCIRCUMFLEX				=0x00fb;
+		public const int uDIAERESIS					=0x00fc;
+		public const int yACUTE						=0x00fd;
+		public const int LATIN_thorn				=0x00fe;
+		public const int yDIAERESIS					=0x00ff;
 		#endregion
 		public int CurX;
 		public int CurY;
@@ -248,17 +248,17 @@ namespace Answers.Data
 		{
 			ForceNewLine(false);
 		}
-		public void ForceNewLine(bool onlyIfNeccessary)
+		public void ForceNewLine(bool onlyIfNecessary)
 		{
-			if (onlyIfNeccessary && CurX <= XMargin)
+			if (onlyIfNecessary && CurX <= XMargin)
 				return;
 			
 			CurX = XMargin;
 			CurY += LineSize;
 		}
-		public void ForceHalfLine(bool onlyIfNeccessary)
+		public void ForceHalfLine(bool onlyIfNecessary)
 		{
-			if (onlyIfNeccessary && CurX <= XMargin)
+			if (onlyIfNecessary && CurX <= XMargin)
 				return;
 			
 			CurX = XMargin;
@@ -403,7 +403,7 @@ namespace Answers.Data
 				}
 
 				// Draw the special character
-				DrawSpecialCharacter(MapSpecialCharacters[(int)strText[pos]], false);
+				DrawSpecialCharacter(MapSpecialCharacters[strText[pos]], false);
 				
 				strText = strText.Substring(pos+1);
 
@@ -634,8 +634,7 @@ namespace Answers.Data
 		{
 			for (int i = 0; i < str.Length; ++i)
 			{
-				int index = (int)str[i];
-				if (MapSpecialCharacters.ContainsKey(index))
+				if (MapSpecialCharacters.ContainsKey(str[i]))
 					return i;
 			}
 
@@ -684,7 +683,7 @@ namespace Answers.Data
 				if (CurY >= 0 && CurY <= Area.Bottom)
 				{
 					if (specialChar.Img != null)
-						g.DrawImage(specialChar.Img, (int)CurX, (int)CurY);
+						g.DrawImage(specialChar.Img, CurX, CurY);
 				}
 				DrawText(specialChar.Char1.ToString(), 0);
 			}
