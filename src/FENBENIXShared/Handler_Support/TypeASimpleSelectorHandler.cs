@@ -52,7 +52,7 @@ namespace FENBENIXShared.Handler_Support
 					{
 						rcTab.Y -= Configuration.ScaleY(2);
 						rcTab.Height += Configuration.ScaleY(2);
-						g.FillRectangle(bFocused ? (Brush)brushActive : Constants.WhiteBrush, rcTab);
+						g.FillRectangle(bFocused ? brushActive : Constants.WhiteBrush, rcTab);
 						font = Constants.FontBold;
 					}
 					else

@@ -103,7 +103,7 @@ namespace Answers.Controls
                     System.Collections.Generic.List<string> list = Utility.SegmentStringAcrossLines(g, Constants.FontBold, _Result.Name, rc.Width - 4);
                     for(int i=0; i<list.Count;i++)
                     {
-                        g.DrawString((string)list[i], Constants.FontBold, Constants.BlackBrush, rc, format);
+                        g.DrawString(list[i], Constants.FontBold, Constants.BlackBrush, rc, format);
                         rc.Y += Constants.FontNormalHeight;
                     }
                 }

@@ -10,7 +10,7 @@ namespace Answers.Forms
 		public Four11Form()
 		{
 			HelpURL = "search.htm";
-			Entrytype = MainForm.ViewTypes.FrontPage;
+			EntryType = MainForm.ViewTypes.FrontPage;
 			this.Name = "Four11Form";
 		}
 

@@ -39,7 +39,7 @@ namespace Answers.Forms
 		public static MainForm Instance = null;
 
 		public string HelpURL = string.Empty;
-		public ViewTypes Entrytype = ViewTypes.FrontPage;
+		public ViewTypes EntryType = ViewTypes.FrontPage;
 		public ViewTypes ViewType = ViewTypes.FrontPage;
 		public CommonViewType ReturnType = CommonViewType.Address;
 		public bool ReturnSelection = false;
@@ -230,7 +230,7 @@ namespace Answers.Forms
 		protected override void OnLoad(EventArgs e)
 		{
 			base.OnLoad(e);
-			SetViewType(Entrytype);
+			SetViewType(EntryType);
 		}
 
 		#endregion
@@ -342,7 +342,7 @@ namespace Answers.Forms
 
 		private void GoBack()
 		{
-			if (ViewType == Entrytype)
+			if (ViewType == EntryType)
 			{
 				Close();
 				return;

@@ -9,7 +9,7 @@ namespace Answers.Forms
 		public SearchForm()
 		{
 			HelpURL = "search.htm";
-			Entrytype = MainForm.ViewTypes.DirectoriesFrontPage;
+			EntryType = MainForm.ViewTypes.DirectoriesFrontPage;
 			this.Name = "SearchForm";
 		}
 
